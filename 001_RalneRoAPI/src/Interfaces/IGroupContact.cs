@@ -1,0 +1,16 @@
+namespace RalneRo.API.Interfaces
+{
+  using Iesi.Collections.Generic;
+
+  /// <summary>
+  /// Used for both group and company contacts; members are kept in SubContacts.
+  /// </summary>
+  public interface IGroupContact : IBaseContact
+  {
+
+    /// <summary>
+    /// Contains all sub contacts.
+    /// </summary>
+    ISet<IContact> SubContacts { get; }   
+  }
+}

@@ -1,0 +1,14 @@
+namespace RalneRo.API.Interfaces
+{
+  /// <summary>
+  /// Person contact, adding name parts and employer details to the base contact.
+  /// </summary>
+  public interface IPersonContact : IBaseContact
+  {
+    string FirstName { get; set; }
+    string LastName { get; set; }
+    string Title { get; set; }
+    string Division { get; set; }
+    string Company { get; set; }
+  }
+}

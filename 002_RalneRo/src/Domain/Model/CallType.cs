@@ -1,0 +1,13 @@
+namespace RalneRo.Domain.Model
+{
+    /// <summary>
+    /// Values start at 1, so the default zero matches no call type.
+    /// </summary>
+    public enum CallType
+    {
+        Incoming = 1,
+        Outgoing = 2,
+        Missed = 3,
+        PickedUpByGroup = 4
+    }
+}

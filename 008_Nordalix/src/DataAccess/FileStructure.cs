@@ -1,0 +1,26 @@
+using System.Xml.Linq;
+
+namespace Nordalix.DataAccess
+{
+	internal class FileStructure
+	{
+		internal FileMetadataCollection Files { get; private set; }
+
+		/// <summary>
+		/// Parses a list of "file" elements into metadata; malformed XML throws.
+		/// </summary>
+		internal FileStructure(string xml)
+		{
+			FileMetadataCollection f = new FileMetadataCollection();
+
+			XElement result = XElement.Parse(xml);
+			foreach (XElement element in result.Elements("file"))
+			{
+				f.Add(new FileMetadata(element));
+			}
+
+			Files = f;
+		}
+	}
+
+}
