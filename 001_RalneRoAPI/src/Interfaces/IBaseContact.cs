@@ -4,7 +4,6 @@ namespace RalneRo.API.Interfaces
   using System.Drawing;
   using RalneRo.API.Classes;
   using RalneRo.API.Classes.ContactItems;
-  using Iesi.Collections.Generic;
 
   /// <summary>
   /// Contact that contains of a person, a group or a sub company.
@@ -14,7 +13,7 @@ namespace RalneRo.API.Interfaces
     /// <summary>
     /// Items: Could be Phonenumber, Mail, Url
     /// </summary>
-    Iesi.Collections.Generic.ISet<ContactItem> Items { get; }
+    ISet<ContactItem> Items { get; }
 
     /// <summary>
     /// Id of the Plugin

@@ -1,11 +1,11 @@
 namespace RalneRo.API.Interfaces
 {
-  using Iesi.Collections.Generic;
+  using System.Collections.Generic;
 
   /// <summary>
   /// Used for both group and company contacts; members are kept in SubContacts.
   /// </summary>
-  public interface IGroupContact : IBaseContact
+  public interface IGroupContact : IContact
   {
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace RalneRo.API.Interfaces
   /// <summary>
   /// Person contact, adding name parts and employer details to the base contact.
   /// </summary>
-  public interface IPersonContact : IBaseContact
+  public interface IPersonContact : IContact
   {
     string FirstName { get; set; }
     string LastName { get; set; }
