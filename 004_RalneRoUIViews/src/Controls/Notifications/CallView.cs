@@ -54,7 +54,7 @@ namespace RalneRo.UI.Views.Controls.Notifications
 
             // Only the first container the enumerator yields is used. With an empty set
             // contactContainer stays null, and the picture and name fall back to unknown.
-            if (((Iesi.Collections.Generic.ISet<ContactContainer>)call.ContactContainers).Count > 0)
+            if (((System.Collections.Generic.ISet<ContactContainer>)call.ContactContainers).Count > 0)
             {
                 System.Collections.Generic.IEnumerator<ContactContainer> enu = ((System.Collections.Generic.IEnumerable<ContactContainer>)call.ContactContainers).GetEnumerator();
                 enu.MoveNext();
@@ -73,7 +73,7 @@ namespace RalneRo.UI.Views.Controls.Notifications
                 case CallType.Outgoing:
                     this.uxStatusPicture.Image = Resources.outgoing;
                     break;
-                case CallType.PickedupByGroup:
+                case CallType.PickedUpByGroup:
                     this.uxStatusPicture.Image = Resources.pickedupbygroup;
                     break;
             }

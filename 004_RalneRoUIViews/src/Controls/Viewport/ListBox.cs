@@ -117,7 +117,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
             {
                 foreach (Object o in _items)
                 {
-                    if (o is IContact
+                    if (o is ContactContainer
                        || o is SearchHit)
                     {
                         height += ContactHeight;
@@ -496,7 +496,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
                 secondaryTextBrush = Style.SubTextBrush;
             }
 
-            if (item.Type == CallType.Accepted)
+            if (item.Type == CallType.Incoming)
             {
                 g.DrawImage(
                     Resources.incoming, 
@@ -508,7 +508,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
                     Resources.missed, 
                     rectImageArea);
             }
-            else if (item.Type == CallType.Placed)
+            else if (item.Type == CallType.Outgoing)
             {
                 g.DrawImage(
                     Resources.outgoing,
@@ -610,7 +610,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
             {
                 if (subItems)
                 {
-                    Iesi.Collections.Generic.ISet<ContactContainer> subContactContainers = null;
+                    ISet<ContactContainer> subContactContainers = null;
                     
                     if (SelectedItem is ContactContainer)
                     {
