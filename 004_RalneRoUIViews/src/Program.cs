@@ -41,7 +41,7 @@ namespace RalneRo.UI.Views
                 MessageBox.Show(L.Program_Main_En_instans_kors_redan_, L.Program_Main_RalneRo);
                 return;
             }
-            BasicConfigurator.Configure();
+            XmlConfigurator.Configure();
             Application.EnableVisualStyles();
             Application.Run(new Program());
             GC.KeepAlive(lockFile);

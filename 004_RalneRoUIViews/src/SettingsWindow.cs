@@ -62,13 +62,14 @@ namespace RalneRo.UI.Views
             _countryCode.Text = settings.DefaultCountryCode.ToString();
             _closeDelay.Value = settings.CallViewCloseDelay ?? 20;
 
-            var ok = new Button { Text = L.Common_OK, DialogResult = DialogResult.OK };
-            var cancel = new Button { Text = L.Common_Cancel, DialogResult = DialogResult.Cancel };
-            ok.Click += delegate { Save(); };
+            var ok = new Button { Text = L.Common_OK };
+            var cancel = new Button { Text = L.Common_Cancel };
+            ok.Click += delegate { Save(); Close(); };
             cancel.Click += delegate
             {
                 foreach (var plugin in _phonePlugins) plugin.ReloadSettings();
                 foreach (var plugin in _sourcePlugins) plugin.ReloadSettings();
+                Close();
             };
             AcceptButton = ok;
             CancelButton = cancel;

@@ -4,18 +4,23 @@ using System.Windows.Forms;
 namespace RalneRo.UI.Views.Notifications
 {
     /// <summary>
-    /// The small flat "x" that closes a notification.
+    /// The small "x" that closes a notification.
     /// </summary>
-    public class CloseButton : Button
+    public class CloseButton : Control
     {
         public CloseButton()
         {
-            Text = "x";
-            Size = new Size(18, 18);
-            FlatStyle = FlatStyle.Flat;
-            FlatAppearance.BorderSize = 0;
-            ForeColor = Color.White;
-            TabStop = false;
+            Size = new Size(16, 16);
+            Cursor = Cursors.Hand;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            using (var pen = new Pen(Color.White, 2))
+            {
+                e.Graphics.DrawLine(pen, 4, 4, Width - 5, Height - 5);
+                e.Graphics.DrawLine(pen, Width - 5, 4, 4, Height - 5);
+            }
         }
     }
 }
