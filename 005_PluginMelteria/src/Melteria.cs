@@ -7,7 +7,7 @@ using RalneRo.API.Interfaces;
 using RalneRo.API.Logging;
 using RalneRo.API.Util.Factories;
 using RalneRo.UI.Localization;
-using Iesi.Collections.Generic;
+using System.Collections.Generic;
 using NHibernate;
 
 namespace Plugin.Melteria
@@ -86,7 +86,7 @@ namespace Plugin.Melteria
                 return null;
             }
 
-            var cache = new HashedSet<IContact>();
+            var cache = new HashSet<IContact>();
             // One session is used for the whole load, so customer.Kontakter can be read inside the
             // loop.
             var session = _sessionFactory.OpenSession();
