@@ -7,8 +7,6 @@ using System.Text.RegularExpressions;
 using RalneRo.API;
 using RalneRo.API.Classes;
 using RalneRo.API.Classes.ContactItems;
-using RalneRo.API.Delegates;
-using RalneRo.API.Enums;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
 using Plugin.SendSMS.Service;

@@ -1,8 +1,6 @@
 using System;
-using Iesi.Collections;
 using System.Reflection;
 using RalneRo.API.Classes.ContactItems;
-using RalneRo.API.Classes.ContactPhones;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
 

@@ -32,7 +32,7 @@ namespace Plugin.SendSMS.Service {
         
         /// <remarks/>
         public sendSms() {
-            this.Url = "http://web.smscom.se/sendSms/sendSms.asmx";
+            this.Url = global::Plugin.SendSMS.Properties.Settings.Default.ServiceUrl;
         }
         
         /// <remarks/>
