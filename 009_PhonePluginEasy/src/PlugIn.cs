@@ -47,7 +47,7 @@ namespace PhonePlugin.Easy
                 }
             }
 
-            Process.Start(string.Format("tel:{0}", AddPrefix(number.Replace(" ", ""))));
+            DesktopUtil.Open(string.Format("tel:{0}", AddPrefix(number.Replace(" ", ""))));
 
             String s = AddPrefix(number.Replace(" ", ""));
 
@@ -116,11 +116,11 @@ namespace PhonePlugin.Easy
 
             // Messages look like "<number>/SHOWCONTACT" or "<number>/INCOMINGCALL"; show-contact
             // is checked first, and the number before the marker is kept with %2B decoded to "+".
+            e.CallId = e.CallId.Replace("%2B", "+").Replace("%2b", "+");
             int find = e.CallId.IndexOf(showContactCall, StringComparison.Ordinal);
 
             if (find > -1)
             {
-                e.CallId = e.CallId.Replace("%2B", "+").Replace("%2b", "+");
                 e.CallId = e.CallId.Substring(0, find);
 
                 FireEventIncomingShowContact(this, new PhoneEventArgs(e.CallId, e.CallId, e.CallId, true));
@@ -131,7 +131,6 @@ namespace PhonePlugin.Easy
 
             if (find > -1)
             {
-                e.CallId = e.CallId.Replace("%2B", "+").Replace("%2b", "+");
                 e.CallId = e.CallId.Substring(0, find);
 
                 FireEventLogIncoming(this, new PhoneEventArgs(e.CallId, e.CallId, e.CallId, false));
@@ -141,8 +140,6 @@ namespace PhonePlugin.Easy
             // Anything without a known marker is passed through whole as a default incoming event.
             if (Incoming != null)
             {
-                e.CallId = e.CallId.Replace("%2B", "+").Replace("%2b", "+");
-
                 FireEventDefaultIncoming(this, new PhoneEventArgs(e.CallId, e.CallId, e.CallId, false));
             }
         }

@@ -29,7 +29,6 @@ namespace RalneRo.Util
                 // data are kept.
                 cfg.SetProperty("hbm2ddl.auto", "update");
                 cfg.SetProperty("query.substitutions", "true=1;false=0");
-                cfg.SetProperty("proxyfactory.factory_class", "NHibernate.ByteCode.Castle.ProxyFactoryFactory, NHibernate.ByteCode.Castle");
                 // The "call" context lets GetCurrentSession return the session most recently bound
                 // with CurrentSessionContext.Bind.
                 cfg.SetProperty("current_session_context_class", "call");

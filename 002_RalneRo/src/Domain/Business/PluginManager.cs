@@ -10,7 +10,6 @@ using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
 using RalneRo.Domain.Model;
 using RalneRo.UI.Localization;
-using Iesi.Collections.Generic;
 
 namespace RalneRo.Domain.Business
 {
@@ -277,12 +276,12 @@ namespace RalneRo.Domain.Business
 
             foreach (var plugin in dataSourcePlugins)
             {
-                var menucommands = new HashedSet<MenuCommand>();
+                var menucommands = new HashSet<MenuCommand>();
                 foreach (var contact in contactContainer.Contacts)
                 {
                     var commands = plugin.GetMenuCommands(contact);
                     if (commands != null)
-                        menucommands.AddAll(commands);
+                        menucommands.UnionWith(commands);
                 }
                 list.AddRange(menucommands);
             }
@@ -296,8 +295,8 @@ namespace RalneRo.Domain.Business
         /// </summary>
         public List<ContactItem> GetContactItems(ContactContainer contactContainer)
         {
-            var set = new HashedSet<ContactItem>();
-            set.AddAll(contactContainer.Items);
+            var set = new HashSet<ContactItem>();
+            set.UnionWith(contactContainer.Items);
             foreach (var plugin in dataSourcePlugins)
             {
                 foreach (var contact in contactContainer.Contacts)
@@ -305,7 +304,7 @@ namespace RalneRo.Domain.Business
                     var items = plugin.GetExtraContactItems(contact);
                     if (items != null && items.Length > 0)
                     {
-                        set.AddAll(items);
+                        set.UnionWith(items);
                     }
                 }
             }

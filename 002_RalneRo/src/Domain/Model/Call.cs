@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RalneRo.API.Util;
 using RalneRo.Domain.Business;
-using Iesi.Collections.Generic;
 
 namespace RalneRo.Domain.Model
 {
@@ -18,7 +17,7 @@ namespace RalneRo.Domain.Model
         public event EventHandler StatusChanged;
 
         private string _number;
-        private Iesi.Collections.Generic.ISet<ContactContainer> _contactContainers;
+        private ISet<ContactContainer> _contactContainers;
         private string _formattedNumber;
         /// <summary>
         /// A new call starts as Calling. This initial value does not raise StatusChanged.
@@ -57,7 +56,7 @@ namespace RalneRo.Domain.Model
         {
             get
             {
-                if (MainContactContainer != null && MainContactContainer.ContactType == API.Classes.ContactType.Contact)
+                if (MainContactContainer != null && MainContactContainer.ContactType == API.Classes.ContactType.Person)
                     return MainContactContainer.Company;
                 return null;
             }
@@ -88,7 +87,7 @@ namespace RalneRo.Domain.Model
         /// <value>
         /// The contactContainers
         /// </value>
-        public Iesi.Collections.Generic.ISet<ContactContainer> ContactContainers
+        public ISet<ContactContainer> ContactContainers
         {
             get
             {
@@ -239,17 +238,17 @@ namespace RalneRo.Domain.Model
         /// Gets the sub contact containers.
         /// </summary>
         /// <value>The sub contact containers.</value>
-        public Iesi.Collections.Generic.ISet<ContactContainer> SubContactContainers
+        public ISet<ContactContainer> SubContactContainers
         {
             get
             {
                 // A new set is built on each read, holding the union of every container's
                 // sub-containers.
-                HashedSet<ContactContainer> set =
-                    new HashedSet<ContactContainer>();
+                HashSet<ContactContainer> set =
+                    new HashSet<ContactContainer>();
                 foreach (var cc in ContactContainers)
                 {
-                    set.AddAll(cc.SubContactContainers);
+                    set.UnionWith(cc.SubContactContainers);
                 }
                 return set;
             }

@@ -8,6 +8,8 @@ namespace RalneRo.Domain.Model
         Incoming = 1,
         Outgoing = 2,
         Missed = 3,
-        PickedUpByGroup = 4
+        PickedUpByGroup = 4,
+        /// <summary>Every type: a filter of the call history, never a call's own type.</summary>
+        All = 5
     }
 }

@@ -4,7 +4,6 @@ using System.Text;
 using RalneRo.API.Classes;
 using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
-using Iesi.Collections.Generic;
 
 namespace RalneRo.Domain.Model
 {
@@ -31,7 +30,7 @@ namespace RalneRo.Domain.Model
         {
             // Created lazily, so this never returns null, even on an entity that has not loaded
             // its set yet.
-            get { return _contacts ?? (_contacts = new HashedSet<IContact>()); }
+            get { return _contacts ?? (_contacts = new HashSet<IContact>()); }
         }
 
         /// <summary>
@@ -86,7 +85,7 @@ namespace RalneRo.Domain.Model
         {
             get
             {
-                ISet<string> titles = new HashedSet<string>();
+                ISet<string> titles = new HashSet<string>();
                 foreach (IContact contact in Contacts)
                 {
                     // Titles made only of whitespace are skipped; the rest are de-duplicated by
@@ -119,7 +118,7 @@ namespace RalneRo.Domain.Model
         {
             get
             {
-                ISet<string> divisions = new HashedSet<string>();
+                ISet<string> divisions = new HashSet<string>();
                 foreach (IContact contact in Contacts)
                 {
                     if (!string.IsNullOrEmpty(contact.Division) && contact.Division.Trim().Length > 0)
@@ -148,7 +147,7 @@ namespace RalneRo.Domain.Model
         {
             get
             {
-                ISet<string> companies = new HashedSet<string>();
+                ISet<string> companies = new HashSet<string>();
                 foreach (IContact contact in Contacts)
                 {
                     if (!string.IsNullOrEmpty(contact.Company) && contact.Company.Trim().Length > 0)
@@ -246,7 +245,7 @@ namespace RalneRo.Domain.Model
         /// </summary>
         public ISet<ContactContainer> SubContactContainers
         {
-            get { return _subContactContainers ?? (_subContactContainers = new HashedSet<ContactContainer>()); }
+            get { return _subContactContainers ?? (_subContactContainers = new HashSet<ContactContainer>()); }
         }
     }
 }
