@@ -1,3 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using RalneRo.API.Classes;
+using RalneRo.API.Interfaces;
 using RalneRo.Domain.Business;
 using RalneRo.Domain.Model;
 using RalneRo.Util;
@@ -5,8 +12,44 @@ using Xunit;
 
 namespace RalneRo.Tests
 {
-    public class CoreTests
+    public class CoreTests : IDisposable
     {
+        // The test assembly, copied into Plugins, is a data-source plugin: PluginManager loads
+        // these classes from it and they share their statics with the tests.
+        private static readonly string PluginCopy = Path.Combine(Path.GetDirectoryName(typeof(Settings).Assembly.Location), "Plugins", "Plugin.CoreTests.dll");
+
+        [PluginAttributes("coresource", "Core source", "0.9")]
+        private class Source : DataSourcePlugin
+        {
+            public static ISet<IContact> Contacts = new HashSet<IContact>();
+            public override void Initialize() { }
+            public override void SaveSettings() { }
+            public override void ReloadSettings() { }
+            public override void Dispose() { }
+            public override Control GetSettingsForm() { return null; }
+            public override ISet<IContact> LoadCachedContacts() { return Contacts; }
+        }
+
+        [PluginAttributes("coremore", "More source", "0.9")]
+        private class MoreSource : DataSourcePlugin
+        {
+            public override void Initialize() { }
+            public override void SaveSettings() { }
+            public override void ReloadSettings() { }
+            public override void Dispose() { }
+            public override Control GetSettingsForm() { return null; }
+        }
+
+        [PluginAttributes("coreold", "Old source", "0.8")]
+        private class OldSource : DataSourcePlugin
+        {
+            public override void Initialize() { }
+            public override void SaveSettings() { }
+            public override void ReloadSettings() { }
+            public override void Dispose() { }
+            public override Control GetSettingsForm() { return null; }
+        }
+
         private class EnumSettings : Settings
         {
             public CallType LastType
@@ -19,6 +62,13 @@ namespace RalneRo.Tests
         public CoreTests()
         {
             TestEnvironment.Reset();
+            File.Copy(typeof(CoreTests).Assembly.Location, PluginCopy, true);
+        }
+
+        public void Dispose()
+        {
+            TestEnvironment.Reset();
+            File.Delete(PluginCopy);
         }
 
         [Fact]
@@ -44,6 +94,26 @@ namespace RalneRo.Tests
             read.SaveHistoryDays = null;
             read.Save();
             Assert.Null(new Settings().SaveHistoryDays);
+        }
+
+        [Fact]
+        public void ManagersLoadThePluginsTheSettingsName()
+        {
+            var messages = new List<string>();
+            PluginManager.Instance.Message += (sender, plugin, message) => messages.Add(message);
+            Settings.Instance.DataSourcePlugins = "coremore;coresource;";
+            Settings.Instance.PhonePlugin = "easy";
+
+            PluginManager.Instance.Initialize();
+            PhoneManager.Instance.Initialize();
+
+            Assert.Equal(new[] { "coremore", "coresource" }, PluginManager.Instance.DataSourcePlugins.Select(p => p.ID));
+            Assert.Contains("The plugin Old source is not compatible with this version.", messages);
+            var all = PluginManager.Instance.GetAllPlugins().Select(p => p.ID).ToList();
+            Assert.Contains("coresource", all);
+            Assert.DoesNotContain("coreold", all);
+            Assert.Equal("easy", PhoneManager.Instance.PhonePlugin.ID);
+            Assert.Equal(new[] { "easy" }, PhoneManager.Instance.GetAllPlugins().Select(p => p.ID));
         }
     }
 }
