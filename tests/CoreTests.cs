@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using RalneRo.API.Classes;
 using RalneRo.API.Interfaces;
@@ -114,6 +118,45 @@ namespace RalneRo.Tests
             Assert.DoesNotContain("coreold", all);
             Assert.Equal("easy", PhoneManager.Instance.PhonePlugin.ID);
             Assert.Equal(new[] { "easy" }, PhoneManager.Instance.GetAllPlugins().Select(p => p.ID));
+        }
+
+        [Fact]
+        public void IncomingCallsComeThroughTheEasyListener()
+        {
+            var events = new BlockingCollection<string>();
+            Settings.Instance.PhonePlugin = "easy";
+            PhoneManager.Instance.Initialize();
+            PhoneManager.Instance.Incoming += (sender, call) => events.Add("incoming " + call.Number);
+            PhoneManager.Instance.IncomingShowContact += (sender, call) => events.Add("show " + call.Number);
+
+            Assert.Equal("incoming +46701234567", SendToEasy("ralnero:%2B46701234567/INCOMINGCALL", events));
+            Assert.Equal("show 0701234567", SendToEasy("ralnero:0701234567/SHOWCONTACT", events));
+            Assert.Equal("incoming 08123456", SendToEasy("ralnero:08123456", events));
+            // Only the INCOMINGCALL message is saved on arrival.
+            Assert.Equal(new[] { "+46701234567" }, PhoneManager.Instance.GetRecentCalls(10).Select(c => c.Number));
+        }
+
+        private static string SendToEasy(string message, BlockingCollection<string> events)
+        {
+            for (var attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    using (var client = new TcpClient("127.0.0.1", 8089))
+                    {
+                        var bytes = Encoding.UTF8.GetBytes(message);
+                        client.GetStream().Write(bytes, 0, bytes.Length);
+                    }
+                    break;
+                }
+                catch (SocketException) when (attempt < 50)
+                {
+                    Thread.Sleep(100); // the listener starts on its own thread
+                }
+            }
+            string received;
+            Assert.True(events.TryTake(out received, 5000), "no event for " + message);
+            return received;
         }
     }
 }
