@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -134,6 +135,51 @@ namespace RalneRo.Tests
             Assert.Equal("incoming 08123456", SendToEasy("ralnero:08123456", events));
             // Only the INCOMINGCALL message is saved on arrival.
             Assert.Equal(new[] { "+46701234567" }, PhoneManager.Instance.GetRecentCalls(10).Select(c => c.Number));
+        }
+
+        [Fact]
+        public void OutgoingCallsGoToTheTelHandlerAndTheDatabase()
+        {
+            Settings.Instance.PhonePlugin = "easy";
+            PhoneManager.Instance.Initialize();
+
+            PhoneManager.Instance.Call("070-123 45 67");
+
+            Assert.Equal(new[] { "tel:0701234567" }, TestEnvironment.OpenedAddresses());
+            var call = Assert.Single(PhoneManager.Instance.GetRecentCalls(10));
+            Assert.Equal(CallType.Outgoing, call.Type);
+            Assert.Equal("0701234567", call.Number);
+        }
+
+        [Fact]
+        public void EasyDialsByItsCountryCodeAndPrefixRules()
+        {
+            Settings.Instance.PhonePlugin = "easy";
+            PhoneManager.Instance.Initialize();
+            var easy = (ApplicationSettingsBase)PhoneManager.Instance.PhonePlugin.GetType().Assembly
+                .GetType("PhonePlugin.Easy.Properties.Settings").GetProperty("Default").GetValue(null);
+            try
+            {
+                Settings.Instance.DefaultCountryCode = 46;
+                PhoneManager.Instance.Call("0046 70-123 45 67");
+                easy["CountryCodeReplacement"] = "9";
+                PhoneManager.Instance.Call("0046701234567");
+                easy["CountryCodeReplacement"] = "";
+                Settings.Instance.DefaultCountryCode = 39;
+                PhoneManager.Instance.Call("0039 06 1234567");
+                easy["PrefixExtern"] = "0";
+                easy["PrefixExceptionStart"] = 100m;
+                easy["PrefixExceptionStop"] = 199m;
+                PhoneManager.Instance.Call("150");
+                PhoneManager.Instance.Call("0701234567");
+
+                Assert.Equal(new[] { "tel:0701234567", "tel:9701234567", "tel:061234567", "tel:150", "tel:00701234567" },
+                             TestEnvironment.OpenedAddresses());
+            }
+            finally
+            {
+                easy.Reload();
+            }
         }
 
         private static string SendToEasy(string message, BlockingCollection<string> events)

@@ -41,7 +41,7 @@ namespace PhonePlugin.Easy
                 else
                 {
                     // A configured replacement takes the place of the 00 and country code, e.g.
-                    // "+" turns "004930123" into "+4930123".
+                    // "9" turns "004930123" into "930123".
                     number = Properties.Settings.Default.CountryCodeReplacement +
                              number.Substring(PhoneUtil.DefaultCountryCode.ToString().Length + 2);
                 }

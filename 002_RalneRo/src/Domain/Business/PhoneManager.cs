@@ -82,9 +82,6 @@ namespace RalneRo.Domain.Business
                 this._phonePlugin.OnHook += new RalneRo.API.Classes.PhoneEventHandler(this.OnOnHook);
                 this._phonePlugin.OffHook += new RalneRo.API.Classes.PhoneEventHandler(this.OnOffHook);
                 this._phonePlugin.PickedUpByGroup += new RalneRo.API.Classes.PhoneEventHandler(this.OnPickedUpByGroup);
-                // LogOutgoing is subscribed twice (see above), so each LogOutgoing event runs
-                // OnLogOutgoing twice.
-                this._phonePlugin.LogOutgoing += new RalneRo.API.Classes.PhoneEventHandler(this.OnLogOutgoing);
                 // Handlers are attached before the plugin starts, so events raised during its
                 // Initialize are not lost.
                 this._phonePlugin.Initialize();
