@@ -182,6 +182,46 @@ namespace RalneRo.Tests
             }
         }
 
+        [Fact]
+        public void HistoryListsRemovesAndGivesTheRecentCalls()
+        {
+            SaveCall(DateTime.Today.AddHours(-1), CallType.Missed, "0701");
+            SaveCall(DateTime.Now, CallType.Incoming, "0702");
+            SaveCall(DateTime.Now.AddSeconds(-1), CallType.Outgoing, "0703");
+
+            var today = PhoneManager.Instance.GetCallHistory(DateTime.Today, DateTime.Today, CallType.All);
+            Assert.Equal(new[] { "0702", "0703" }, today.Select(c => c.Number).OrderBy(n => n));
+            PhoneManager.Instance.RemoveCall(today.Single(c => c.Number == "0703"));
+
+            Assert.Equal(new[] { "0702", "0701" }, PhoneManager.Instance.GetRecentCalls(5).Select(c => c.Number));
+        }
+
+        [Fact]
+        public void HistoryFilterTakesWholeDaysAndOneType()
+        {
+            var day = new DateTime(2024, 3, 10);
+            SaveCall(day.AddTicks(-1), CallType.Incoming, "0700");
+            SaveCall(day, CallType.Incoming, "0701");
+            SaveCall(day.AddDays(2).AddHours(23.9), CallType.Missed, "0702");
+            SaveCall(day.AddDays(3), CallType.Missed, "0703");
+
+            var all = PhoneManager.Instance.GetCallHistory(day.AddHours(12), day.AddDays(2).AddHours(12), CallType.All);
+            var missed = PhoneManager.Instance.GetCallHistory(day, day.AddDays(2), CallType.Missed);
+
+            Assert.Equal(new[] { "0701", "0702" }, all.Select(c => c.Number).OrderBy(n => n));
+            Assert.Equal(new[] { "0702" }, missed.Select(c => c.Number));
+        }
+
+        private static void SaveCall(DateTime started, CallType type, string number)
+        {
+            using (var session = SessionUtil.OpenSession())
+            using (var transaction = session.BeginTransaction())
+            {
+                session.Save(new Call { Number = number, Type = type, Started = started, CallStatus = CallStatus.Closed });
+                transaction.Commit();
+            }
+        }
+
         private static string SendToEasy(string message, BlockingCollection<string> events)
         {
             for (var attempt = 0; ; attempt++)
