@@ -9,7 +9,9 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using RalneRo.API.Classes;
+using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
+using RalneRo.API.Util.Factories;
 using RalneRo.Domain.Business;
 using RalneRo.Domain.Model;
 using RalneRo.Util;
@@ -212,6 +214,54 @@ namespace RalneRo.Tests
             Assert.Equal(new[] { "0702" }, missed.Select(c => c.Number));
         }
 
+        [Fact]
+        public void CallsFindTheirContactsInTheLoadedPlugins()
+        {
+            var anna = Person("Anna Berg", "Berg AB", new PhoneMobile("070-123 45 67", ContactItem.FlagTypes.Work));
+            var company = ContactFactory.CreateCompanyContact(new Source(), "berg");
+            company.Name = "Berg AB";
+            company.Items.Add(new Phone("08-123 45 67", ContactItem.FlagTypes.Work));
+            company.SubContacts.Add(anna);
+            Source.Contacts = new HashSet<IContact> { anna, company };
+            Settings.Instance.DefaultCountryCode = 46;
+            Settings.Instance.DataSourcePlugins = "coresource;";
+            Settings.Instance.PhonePlugin = "easy";
+            PluginManager.Instance.Initialize();
+            PhoneManager.Instance.Initialize();
+            var calls = new BlockingCollection<Call>();
+            PhoneManager.Instance.Incoming += (sender, call) => calls.Add(call);
+
+            var fromAnna = SendToEasy("ralnero:%2B46701234567/INCOMINGCALL", calls);
+            var fromCompany = SendToEasy("ralnero:0046812345 67/INCOMINGCALL", calls);
+
+            Assert.Equal("Anna Berg", fromAnna.Name);
+            Assert.Equal("Berg AB", fromAnna.CompanyName);
+            Assert.Equal("070-123 45 67", fromAnna.FormattedNumber);
+            Assert.Equal("Berg AB", fromCompany.Name);
+            Assert.Equal("Anna Berg", fromCompany.SubContactContainers.Single().Name);
+        }
+
+        [Fact]
+        public void CallNumbersTurnInternationalAndBackToNational()
+        {
+            Settings.Instance.DefaultCountryCode = 49;
+            var call = new Call { Number = "030123" };
+
+            Assert.Equal("+44 20", new Call { Number = "0044 20" }.Number);
+            Assert.Equal("+4930123", call.Number);
+            Assert.Equal("030123", call.FormattedNumber);
+            Assert.Equal("+4412", new Call { Number = "+4412" }.FormattedNumber);
+        }
+
+        private static IPersonContact Person(string name, string company, params ContactItem[] items)
+        {
+            var person = ContactFactory.CreatePersonContact(new Source(), name);
+            person.Name = name;
+            person.Company = company;
+            person.Items.UnionWith(items);
+            return person;
+        }
+
         private static void SaveCall(DateTime started, CallType type, string number)
         {
             using (var session = SessionUtil.OpenSession())
@@ -222,7 +272,7 @@ namespace RalneRo.Tests
             }
         }
 
-        private static string SendToEasy(string message, BlockingCollection<string> events)
+        private static T SendToEasy<T>(string message, BlockingCollection<T> events)
         {
             for (var attempt = 0; ; attempt++)
             {
@@ -240,7 +290,7 @@ namespace RalneRo.Tests
                     Thread.Sleep(100); // the listener starts on its own thread
                 }
             }
-            string received;
+            T received;
             Assert.True(events.TryTake(out received, 5000), "no event for " + message);
             return received;
         }
