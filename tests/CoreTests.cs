@@ -218,15 +218,11 @@ namespace RalneRo.Tests
         public void CallsFindTheirContactsInTheLoadedPlugins()
         {
             var anna = Person("Anna Berg", "Berg AB", new PhoneMobile("070-123 45 67", ContactItem.FlagTypes.Work));
-            var company = ContactFactory.CreateCompanyContact(new Source(), "berg");
-            company.Name = "Berg AB";
+            var company = Company("Berg AB", anna);
             company.Items.Add(new Phone("08-123 45 67", ContactItem.FlagTypes.Work));
-            company.SubContacts.Add(anna);
-            Source.Contacts = new HashSet<IContact> { anna, company };
+            LoadContacts(anna, company);
             Settings.Instance.DefaultCountryCode = 46;
-            Settings.Instance.DataSourcePlugins = "coresource;";
             Settings.Instance.PhonePlugin = "easy";
-            PluginManager.Instance.Initialize();
             PhoneManager.Instance.Initialize();
             var calls = new BlockingCollection<Call>();
             PhoneManager.Instance.Incoming += (sender, call) => calls.Add(call);
@@ -251,6 +247,49 @@ namespace RalneRo.Tests
             Assert.Equal("+4930123", call.Number);
             Assert.Equal("030123", call.FormattedNumber);
             Assert.Equal("+4412", new Call { Number = "+4412" }.FormattedNumber);
+        }
+
+        [Fact]
+        public void SearchRanksTheContainersOfTheLoadedPlugins()
+        {
+            LoadContacts(Person("Anna Berg", "Berg AB"), Company("Berg AB"), Person("Annika Svensson", null));
+
+            var hits = SearchEngine.Instance.Search("berg");
+
+            Assert.Equal(new[] { "Berg AB 50", "Anna Berg 45" }, hits.Select(h => h.ContactContainer.Name + " " + h.Relevance));
+        }
+
+        [Fact]
+        public void SearchNeedsEveryTermAndKeepsTheTenBest()
+        {
+            var contacts = Enumerable.Range(1, 12).Select(n => (IContact)Person("Test Person " + n, null)).ToList();
+            contacts.Add(Person("Anna Berg", "Berg AB", new Phone("070-123 45 67", ContactItem.FlagTypes.Work)));
+            contacts.Add(Company("Berg AB"));
+            LoadContacts(contacts.ToArray());
+
+            var tenBest = SearchEngine.Instance.Search("test person");
+
+            Assert.Equal(new[] { "Anna Berg" }, SearchEngine.Instance.Search("anna berg").Select(h => h.ContactContainer.Name));
+            Assert.Equal(new[] { "Anna Berg" }, SearchEngine.Instance.Search("070 123").Select(h => h.ContactContainer.Name));
+            Assert.Empty(SearchEngine.Instance.Search("a"));
+            Assert.Equal(10, tenBest.Count);
+            Assert.Equal("Test Person 1", tenBest[0].ContactContainer.Name);
+            Assert.DoesNotContain(tenBest, h => h.ContactContainer.Name == "Test Person 9");
+        }
+
+        private static void LoadContacts(params IContact[] contacts)
+        {
+            Source.Contacts = new HashSet<IContact>(contacts);
+            Settings.Instance.DataSourcePlugins = "coresource;";
+            PluginManager.Instance.Initialize();
+        }
+
+        private static IGroupContact Company(string name, params IContact[] members)
+        {
+            var company = ContactFactory.CreateCompanyContact(new Source(), name);
+            company.Name = name;
+            company.SubContacts.UnionWith(members);
+            return company;
         }
 
         private static IPersonContact Person(string name, string company, params ContactItem[] items)
