@@ -66,6 +66,22 @@ namespace RalneRo.Tests
             }
         }
 
+        [PluginAttributes("corephone", "Core phone", "0.9")]
+        private class TestPhone : PhonePlugin
+        {
+            public override void Call(string number) { }
+            public override void Answer(string callId) { }
+            public override void HangUp(string callId) { }
+            public override void Initialize() { }
+            public override void SaveSettings() { }
+            public override void ReloadSettings() { }
+            public override void Dispose() { }
+            public override event PhoneEventHandler Incoming, Outgoing, Missed, Connected, Disconnected, OffHook, OnHook, PickedUpByGroup;
+            public void Ring(string callId) { Incoming(this, new PhoneEventArgs("0701234567", "0701234567", callId)); }
+            public void Answered(string callId) { Connected(this, new PhoneEventArgs(null, null, callId)); }
+            public void Ended(string callId) { Disconnected(this, new PhoneEventArgs(null, null, callId)); }
+        }
+
         public CoreTests()
         {
             TestEnvironment.Reset();
@@ -120,7 +136,7 @@ namespace RalneRo.Tests
             Assert.Contains("coresource", all);
             Assert.DoesNotContain("coreold", all);
             Assert.Equal("easy", PhoneManager.Instance.PhonePlugin.ID);
-            Assert.Equal(new[] { "easy" }, PhoneManager.Instance.GetAllPlugins().Select(p => p.ID));
+            Assert.Equal(new[] { "corephone", "easy" }, PhoneManager.Instance.GetAllPlugins().Select(p => p.ID));
         }
 
         [Fact]
@@ -275,6 +291,25 @@ namespace RalneRo.Tests
             Assert.Equal(10, tenBest.Count);
             Assert.Equal("Test Person 1", tenBest[0].ContactContainer.Name);
             Assert.DoesNotContain(tenBest, h => h.ContactContainer.Name == "Test Person 9");
+        }
+
+        [Fact]
+        public void MuteOnCallMutesTheSpeakerWhileACallIsConnected()
+        {
+            var speaker = new CoreAudioApi.MMDeviceEnumerator()
+                .GetDefaultAudioEndpoint(CoreAudioApi.EDataFlow.eRender, CoreAudioApi.ERole.eMultimedia).AudioEndpointVolume;
+            Settings.Instance.MuteOnCall = true;
+            Settings.Instance.PhonePlugin = "corephone";
+            PhoneManager.Instance.Initialize();
+            var phone = (TestPhone)PhoneManager.Instance.PhonePlugin;
+
+            phone.Ring("1");
+            Assert.False(speaker.Mute);
+            phone.Answered("1");
+            Assert.True(speaker.Mute);
+            phone.Ended("1");
+            Assert.False(speaker.Mute);
+            Assert.Equal(CallStatus.Closed, PhoneManager.Instance.GetRecentCalls(1).Single().CallStatus);
         }
 
         private static void LoadContacts(params IContact[] contacts)
