@@ -2,7 +2,6 @@ namespace RalneRo.API.Classes.ContactItems
 {
   using System;
   using System.Collections.Generic;
-  using System.Diagnostics;
   using System.Drawing;
   using RalneRo.API.Interfaces;
   using RalneRo.API.Util;
@@ -150,7 +149,7 @@ namespace RalneRo.API.Classes.ContactItems
 
     public override void Open()
     {
-      Process.Start("mailto:" + Value);
+      DesktopUtil.Open("mailto:" + Value);
     }
   }
 
@@ -170,7 +169,7 @@ namespace RalneRo.API.Classes.ContactItems
 
     public override void Open()
     {
-      Process.Start(Value.Contains("://") ? Value : "http://" + Value);
+      DesktopUtil.Open(Value.Contains("://") ? Value : "http://" + Value);
     }
   }
 
@@ -190,7 +189,7 @@ namespace RalneRo.API.Classes.ContactItems
 
     public override void Open()
     {
-      Process.Start("http://maps.google.com/maps?q=" + Uri.EscapeDataString(Value.Replace("\r\n", ", ").Replace("\n", ", ")));
+      DesktopUtil.Open("http://maps.google.com/maps?q=" + Uri.EscapeDataString(Value.Replace("\r\n", ", ").Replace("\n", ", ")));
     }
   }
 
