@@ -53,7 +53,6 @@ namespace RalneRo.Tests
             return container;
         }
 
-        /// <summary>Fills the settings panel, opens the contact's SMS item and sends from its window.</summary>
         /// <summary>Shows the settings panel in a window, as the program's settings do, while it is used.</summary>
         private void WithPanel(Action<Control> use)
         {
@@ -76,6 +75,7 @@ namespace RalneRo.Tests
             });
         }
 
+        /// <summary>Fills the settings panel, opens the contact's SMS item and sends from its window.</summary>
         private string Send(string password)
         {
             FillSettings("konto", password);
