@@ -3,7 +3,6 @@ using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
 using RalneRo.API.Util.Factories;
-using Iesi.Collections.Generic;
 using BriroTro.Licensing.Winforms;
 using System;
 using System.Collections.Generic;
@@ -55,11 +54,11 @@ namespace Plugin.VismaSPCS
         /// Loads the cached contacts from the plugin, if there are no cached contacts there should be no contacts loaded.
         /// </summary>
         /// <returns></returns>
-        public override Iesi.Collections.Generic.ISet<IContact> LoadCachedContacts()
+        public override ISet<IContact> LoadCachedContacts()
         {
             // Customers, suppliers and persons all end up in this one set; persons are also linked
             // under their company below.
-            var contacts = new HashedSet<IContact>();
+            var contacts = new HashSet<IContact>();
 
             var systemPath = Properties.Settings.Default.PathSystem;
             var ftgPath = Properties.Settings.Default.PathFtg;

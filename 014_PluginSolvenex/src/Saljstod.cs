@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Iesi.Collections.Generic;
 using BriroTro.DataLayer;
 using BriroTro.Push;
 using RalneRo.API.Classes;
@@ -29,8 +28,8 @@ public class Saljstod : DataSourcePlugin {
 			Properties.Settings.Default.Save();
 		}
 	}
-	public override Iesi.Collections.Generic.ISet<IContact> LoadCachedContacts() {
-		HashedSet<IContact> contacts = new HashedSet<IContact>();
+	public override ISet<IContact> LoadCachedContacts() {
+		HashSet<IContact> contacts = new HashSet<IContact>();
 		_dl = new MSAccess(Properties.Settings.Default.ServerPath + "\\Saljstod.mdb", "WB", true);
 
 		Dictionary<string, IContact> divisions = new Dictionary<string, IContact>();

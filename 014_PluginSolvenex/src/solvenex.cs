@@ -5,7 +5,6 @@ namespace Plugin.Solvenex {
     using RalneRo.API;
     using RalneRo.API.Classes;
     using BriroTro.DataLayer;
-    using BriroTro.ITSLib;
     using BriroTro.Licensing;
     using BriroTro.Licensing.Winforms;
     using BriroTro.Push;
