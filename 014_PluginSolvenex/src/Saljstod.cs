@@ -16,6 +16,7 @@ public class Saljstod : DataSourcePlugin {
 	private IDataLayer _dl;
 	private Push _push;
 	private bool _firstRun;
+	private bool _refused;
 
 	/// <summary>
 	/// When CallUpgrade is set, settings from an earlier install are carried over once, then the
@@ -29,6 +30,7 @@ public class Saljstod : DataSourcePlugin {
 		}
 	}
 	public override ISet<IContact> LoadCachedContacts() {
+		if (_refused) return null;
 		HashSet<IContact> contacts = new HashSet<IContact>();
 		_dl = new MSAccess(Properties.Settings.Default.ServerPath + "\\Saljstod.mdb", "WB", true);
 
@@ -164,6 +166,7 @@ public class Saljstod : DataSourcePlugin {
 	/// A push failure is caught so the plugin still loads contacts; only the commands stop working.
 	/// </summary>
 	public override void Initialize() {
+		if (_refused = !Common.CheckForLicense((message, log) => ShowMessage(message))) return;
 		_firstRun = true;
 		try {
 			_push = new Push();
