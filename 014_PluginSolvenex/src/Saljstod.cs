@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Iesi.Collections.Generic;
 using BriroTro.DataLayer;
 using BriroTro.Push;
 using RalneRo.API.Classes;
@@ -17,6 +16,7 @@ public class Saljstod : DataSourcePlugin {
 	private IDataLayer _dl;
 	private Push _push;
 	private bool _firstRun;
+	private bool _refused;
 
 	/// <summary>
 	/// When CallUpgrade is set, settings from an earlier install are carried over once, then the
@@ -29,8 +29,9 @@ public class Saljstod : DataSourcePlugin {
 			Properties.Settings.Default.Save();
 		}
 	}
-	public override Iesi.Collections.Generic.ISet<IContact> LoadCachedContacts() {
-		HashedSet<IContact> contacts = new HashedSet<IContact>();
+	public override ISet<IContact> LoadCachedContacts() {
+		if (_refused) return null;
+		HashSet<IContact> contacts = new HashSet<IContact>();
 		_dl = new MSAccess(Properties.Settings.Default.ServerPath + "\\Saljstod.mdb", "WB", true);
 
 		Dictionary<string, IContact> divisions = new Dictionary<string, IContact>();
@@ -165,6 +166,7 @@ public class Saljstod : DataSourcePlugin {
 	/// A push failure is caught so the plugin still loads contacts; only the commands stop working.
 	/// </summary>
 	public override void Initialize() {
+		if (_refused = !Common.CheckForLicense((message, log) => ShowMessage(message))) return;
 		_firstRun = true;
 		try {
 			_push = new Push();
