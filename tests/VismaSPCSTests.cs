@@ -16,6 +16,7 @@ namespace RalneRo.Tests
         private static readonly string Company = Path.Combine(Path.GetDirectoryName(typeof(VismaSPCSTests).Assembly.Location), "..", "tests", "data", "visma");
 
         private readonly List<string> _messages = new List<string>();
+        private readonly List<string> _startMessages;
         private readonly DataSourcePlugin _plugin;
 
         public VismaSPCSTests()
@@ -25,6 +26,8 @@ namespace RalneRo.Tests
             PluginManager.Instance.Message += (sender, plugin, message) => _messages.Add(plugin + ": " + message);
             PluginManager.Instance.Initialize();
             _plugin = PluginManager.Instance.DataSourcePlugins.Single();
+            _startMessages = _messages.ToList();
+            _messages.Clear();
             SetPaths(TestEnvironment.Folder, Company);
         }
 
@@ -55,6 +58,14 @@ namespace RalneRo.Tests
             string formatted = null;
             Assert.Equal("Anna Andersson", ContactManager.Instance.GetContactsFromNumber("+46701112233", ref formatted).First().Name);
             Assert.Empty(_messages);
+        }
+
+        [Fact]
+        public void WithoutTheVismaProgramInstalledItsMessageIsShown()
+        {
+            // This machine has no registry key for the Visma program: the constructor's message
+            // reaches the program once PluginManager has set the plugin's handler.
+            Assert.Equal(new[] { "Visma SPCS: Det gick inte ladda Adk.dll, kunde inte hitta filen." }, _startMessages);
         }
 
         [Fact]

@@ -11,6 +11,7 @@ namespace RalneRo.API.Classes
   public abstract class DataSourcePlugin
   {
     private ShowMessageDelegate _showMessage;
+    private readonly List<string> _keptMessages = new List<string>();
 
     public string ID
     {
@@ -25,12 +26,21 @@ namespace RalneRo.API.Classes
     public void SetShowMessageHandler(ShowMessageDelegate showMessage)
     {
       _showMessage = showMessage;
+      foreach (var message in _keptMessages)
+        _showMessage(message, null);
+      _keptMessages.Clear();
     }
 
+    /// <summary>
+    /// A message given before the program has set its handler (as in a constructor) is kept and
+    /// shown when the handler is set.
+    /// </summary>
     protected void ShowMessage(string message)
     {
       if (_showMessage != null)
         _showMessage(message, null);
+      else
+        _keptMessages.Add(message);
     }
 
     public abstract void Initialize();
