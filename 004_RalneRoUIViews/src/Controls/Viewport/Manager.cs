@@ -16,8 +16,8 @@ namespace RalneRo.UI.Views.Controls.Viewport
         private const int BarHeight = 20;
         private readonly Stack<Control> _controls = new Stack<Control>();
         private readonly Panel _bar = new Panel();
-        private readonly Button _back = new Button();
-        private readonly Button _menu = new Button();
+        private readonly Label _back = new Label();
+        private readonly Label _menu = new Label();
         private readonly ContextMenuStrip _menuStrip = new ContextMenuStrip();
         private bool _minimized;
 
@@ -28,12 +28,12 @@ namespace RalneRo.UI.Views.Controls.Viewport
             _bar.Dock = DockStyle.Top;
             _bar.Height = BarHeight;
             _bar.Click += delegate { if (MinimizedEnabled) Minimized = !Minimized; };
-            foreach (var button in new[] { _back, _menu })
+            foreach (var label in new[] { _back, _menu })
             {
-                button.FlatStyle = FlatStyle.Flat;
-                button.FlatAppearance.BorderSize = 0;
-                button.AutoSize = true;
-                _bar.Controls.Add(button);
+                label.AutoSize = true;
+                label.Cursor = Cursors.Hand;
+                label.TextAlign = ContentAlignment.MiddleLeft;
+                _bar.Controls.Add(label);
             }
             _back.Dock = DockStyle.Left;
             _back.Text = Language.Instance.GetLocalizedString("Manager_GoBack");
