@@ -16,12 +16,11 @@ namespace RalneRo.UI.Views.Notifications
             FormBorderStyle = FormBorderStyle.None;
             TopMost = true;
             ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             StartPosition = FormStartPosition.Manual;
             CallView = new CallView(call);
             Controls.Add(CallView);
             CallView.Closed += delegate { Close(); };
+            CallView.SizeChanged += delegate { Place(); };
             CallView.StartCloseTimer();
         }
 
@@ -35,8 +34,16 @@ namespace RalneRo.UI.Views.Notifications
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
+            Place();
+        }
+
+        /// <summary>
+        /// Fits the view into the lower right corner; the pop-up grows upwards when the view does.
+        /// </summary>
+        private void Place()
+        {
             Rectangle area = Screen.PrimaryScreen.WorkingArea;
-            Location = new Point(area.Right - Width, area.Bottom - Height);
+            SetBounds(area.Right - CallView.Width, area.Bottom - CallView.Height, CallView.Width, CallView.Height);
         }
     }
 }
