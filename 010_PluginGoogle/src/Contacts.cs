@@ -16,7 +16,6 @@ using RalneRo.UI.Localization;
 using Contact = Google.Contacts.Contact;
 using Group = Google.Contacts.Group;
 
-using Iesi.Collections.Generic;
 
 using System.Text.RegularExpressions;
 
@@ -93,7 +92,7 @@ namespace Plugin.Google
         {
             LogManager.GetLogger().Debug("Entering LoadCachedContacts().");
 
-            HashedSet<IContact> result = new HashedSet<IContact>();
+            HashSet<IContact> result = new HashSet<IContact>();
             Dictionary<string, IContact> groupContacts = new Dictionary<string, IContact>();
 
             try {
