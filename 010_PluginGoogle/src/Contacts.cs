@@ -267,7 +267,7 @@ namespace Plugin.Google
 
                 result.Add(new MenuCommand(Language.Instance.GetLocalizedString("Menu_OpenContactInGmail"),
                                            delegate {
-                                                System.Diagnostics.Process.Start(
+                                                DesktopUtil.Open(
                                                     "https://mail.google.com/mail/#contact/" + contact.CustomProperties["contactId"] as string);
                                             }));
 

@@ -63,6 +63,9 @@ namespace GoogleContactsService
                 var text = Answer(context.Request, ref status);
                 var body = Encoding.UTF8.GetBytes(text);
                 response.StatusCode = status;
+                // One request a connection: Mono's listener may drop a kept-alive connection
+                // after a POST, failing the client's next request on it.
+                response.KeepAlive = false;
                 response.ContentLength64 = body.Length;
                 response.OutputStream.Write(body, 0, body.Length);
             }
