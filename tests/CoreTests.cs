@@ -294,6 +294,21 @@ namespace RalneRo.Tests
         }
 
         [Fact]
+        public void ALaterLoadOfChangedContactsKeepsTheOthers()
+        {
+            LoadContacts(Person("Anna", null), Person("Bo", null));
+            Assert.Equal(2, ContactManager.Instance.GetContactContainers().Count);
+
+            var changed = Person("Bo", null);
+            changed.Title = "Chef";
+            Source.Contacts = new HashSet<IContact> { changed };
+            var containers = ContactManager.Instance.GetContactContainers();
+
+            Assert.Equal(new[] { "Anna", "Bo" }, containers.Select(c => c.Name).OrderBy(n => n));
+            Assert.Equal("Chef", containers.Single(c => c.Name == "Bo").Title);
+        }
+
+        [Fact]
         public void MuteOnCallMutesTheSpeakerWhileACallIsConnected()
         {
             var speaker = new CoreAudioApi.MMDeviceEnumerator()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using RalneRo.API.Classes;
 using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
@@ -9,12 +10,14 @@ namespace RalneRo.Domain.Business
 {
     /// <summary>
     /// Singleton that puts the contacts of the loaded data-source plugins into contact containers:
-    /// one for each contact, a group's sub contacts becoming its sub containers. The plugins cache
-    /// their contacts, so the containers are built anew on each call.
+    /// one for each contact, a group's sub contacts becoming its sub containers. Each plugin's
+    /// contacts are kept by their unique id, and what a later load returns replaces or adds to
+    /// them: a plugin may return only the contacts changed since its first load.
     /// </summary>
     public class ContactManager
     {
         private static ContactManager _instance;
+        private Dictionary<DataSourcePlugin, Dictionary<string, IContact>> _contacts = new Dictionary<DataSourcePlugin, Dictionary<string, IContact>>();
 
         private ContactManager()
         {
@@ -28,14 +31,21 @@ namespace RalneRo.Domain.Business
         public IList<ContactContainer> GetContactContainers()
         {
             var containers = new List<ContactContainer>();
+            var kept = new Dictionary<DataSourcePlugin, Dictionary<string, IContact>>();
             foreach (var plugin in PluginManager.Instance.DataSourcePlugins)
             {
+                Dictionary<string, IContact> known;
+                if (!_contacts.TryGetValue(plugin, out known))
+                    known = new Dictionary<string, IContact>();
+                kept[plugin] = known;
                 var contacts = plugin.LoadCachedContacts();
-                if (contacts == null)
-                    continue;
-                foreach (var contact in contacts)
+                if (contacts != null)
+                    foreach (var contact in contacts)
+                        known[contact.PluginContactId] = contact;
+                foreach (var contact in known.Values)
                     containers.Add(CreateContainer(contact));
             }
+            _contacts = kept;
             return containers;
         }
 
