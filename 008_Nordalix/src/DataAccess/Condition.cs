@@ -7,102 +7,6 @@ namespace Nordalix.DataAccess {
 	using System.Xml.Linq;
 
 	/// <summary>
-	/// Condition operators available.
-	/// </summary>
-	public enum ConditionOperator {
-
-		/// <summary>
-		/// Condition with operator of != (not equal).
-		/// </summary>
-		NotEqual = 0,
-
-		/// <summary>
-		/// Condition with operator of = (equal).
-		/// </summary>
-		Equal = 1,
-
-		/// <summary>
-		/// Condition with operator of > (greater than).
-		/// </summary>
-		Greater = 2,
-
-		/// <summary>
-		/// Condition with operator of < (less than).
-		/// </summary>
-		Less = 4,
-
-		/// <summary>
-		/// Condition with operator of >= (greater than or equal).
-		/// </summary>
-		GreaterOrEqual = 3,
-
-		/// <summary>
-		/// Condition with operator of <= (less than or equal).
-		/// </summary>
-		LessOrEqual = 5,
-
-		 /// <summary>
-		 /// Condition with SQL operator of IS NULL.
-		 /// </summary>
-		 IsNull = 9,
-
-		 /// <summary>
-		 /// Condition with SQL operator of IS NOT NULL.
-		 /// </summary>
-		 IsNotNull = 10,
-
-		/// <summary>
-		/// Condition with SQL operator of LIKE %VALUE%.
-		/// </summary>
-		Like = 7,
-
-		/// <summary>
-		/// Condition with SQL operator of LIKE VALUE%.
-		/// </summary>
-		StartsWith = 11,
-
-		/// <summary>
-		/// Condition with SQL operator of LIKE %VALUE.
-		/// </summary>
-		EndsWith = 12,
-
-		/// <summary>
-		/// Condition with SQL operator of NOT LIKE %VALUE%.
-		/// </summary>
-		NotLike = 14,
-
-		/// <summary>
-		/// Condition with SQL operator of NOT LIKE VALUE%.
-		/// </summary>
-		NotStartsWith = 15,
-
-		/// <summary>
-		/// Condition with SQL operator of NOT LIKE %VALUE.
-		/// </summary>
-		NotEndsWith = 16,
-
-		/// <summary>
-		/// Condition with IN operator (SQL style, ie. is one of value A, B, C).
-		/// </summary>
-		In = 17,
-
-		/// <summary>
-		/// Condition with NOT IN operator (SQL style, ie. is not one of value A, B, C).
-		/// </summary>
-		NotIn = 18,
-
-		/// <summary>
-		/// Condition with ANY operator (is one of the values present in set or multilink field, this typically requires an outer join on the other side).
-		/// </summary>
-		Any = 19,
-
-		/// <summary>
-		/// Condition with ALL operator (all of the specified values present in set or multilink field).
-		/// </summary>
-		All = 20
-	}
-
-	/// <summary>
 	/// Contains an query condition, which contains one or more expressions.
 	/// </summary>
 	/// <remarks>
@@ -189,7 +93,7 @@ namespace Nordalix.DataAccess {
 			try {
 				if (element.Attribute("operator") != null) {
 					// Without an operator attribute, Operator keeps its default of 0, which is
-					// NotEqual.
+					// Undefined.
 					this.Operator = ParseOperator(element.Attribute("operator").Value);
 				}
 			} catch(Exception ex) {
@@ -304,10 +208,10 @@ namespace Nordalix.DataAccess {
 				select (XElement)expr
 			);
 
-			// Operator 0 (NotEqual) is left out of the XML. This matches parsing, where a missing
+			// Operator 0 (Undefined) is left out of the XML. This matches parsing, where a missing
 			// attribute reads back as 0, so round trips keep the value.
 			if ((int)cond.Operator != 0) {
-				// Written as its number, e.g. GreaterOrEqual as "3", which ParseOperator accepts
+				// Written as its number, e.g. GreaterOrEqual as "4", which ParseOperator accepts
 				// back through its numeric path.
 				c.Add(new XAttribute("operator", ((int)cond.Operator).ToString(CultureInfo.InvariantCulture)));
 			}

@@ -233,7 +233,7 @@ namespace Nordalix.DataAccess
 		/// <param name="fileName">Full path and file name of the file to save</param>
 		public void SaveToFile(string fileName)
 		{
-			File.WriteAllBytes(fileName, _data);
+			System.IO.File.WriteAllBytes(fileName, _data);
 		}
 
 		/// <summary>
@@ -242,7 +242,7 @@ namespace Nordalix.DataAccess
 		/// <param name="fileName">Full path and file name of the file to read.</param>
 		public void ReadFromFile(string fileName)
 		{
-			_data = File.ReadAllBytes(fileName);
+			_data = System.IO.File.ReadAllBytes(fileName);
 			_modified = true;
 			// The extension is taken from the file path, so a file with no extension gives an
 			// empty one.

@@ -5,7 +5,6 @@ using System.Net.Security;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Nordalix.DataAccess.LimeService;
 using System.Security.Authentication;
 
 namespace Nordalix.DataAccess.Providers

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 
-using FileMetadata = Nordalix.DataAccess.File.Metadata;
 
 namespace Nordalix.DataAccess.Providers {
 	#region WebServiceProvider
