@@ -1,0 +1,13 @@
+// Stand-in for the program's exe under the test runner, which has no entry assembly: a test
+// executes it in a new AppDomain whose configuration file is ProgramHost.exe.config, so code that
+// reads "<entry assembly>.exe.config" (011's Initialize) and the WCF clients (008) find the
+// program's config file. Main does nothing.
+namespace Stubs.ProgramHost
+{
+	public static class Program
+	{
+		public static void Main()
+		{
+		}
+	}
+}
