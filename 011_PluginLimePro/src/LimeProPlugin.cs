@@ -8,11 +8,11 @@ using System.Configuration;
 using System.Reflection;
 using System.Xml.Linq;
 using RalneRo.API.Util.Factories;
-using Iesi.Collections.Generic;
 using Nordalix.DataAccess;
 using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Classes;
 using RalneRo.API.Interfaces;
+using RalneRo.API.Util;
 using LimePro;
 using Plugin.LimePro.Model;
 using Plugin.LimePro.Utils;
@@ -135,11 +135,11 @@ namespace Plugin.LimePro
         /// Load contacts from source
         /// </summary>
         /// <returns>A enumerable set of contacts</returns>
-        public override Iesi.Collections.Generic.ISet<IContact> LoadCachedContacts()
+        public override ISet<IContact> LoadCachedContacts()
         {
             // Collects companies and people as one flat set. If loading fails partway, whatever
             // was already added is still returned.
-            HashedSet<IContact> data = new HashedSet<IContact>();
+            HashSet<IContact> data = new HashSet<IContact>();
             Dictionary<string, IContact> contactList = new Dictionary<string, IContact>();
             Dictionary<string, IContact> clientList = new Dictionary<string, IContact>();
 
@@ -163,7 +163,7 @@ namespace Plugin.LimePro
             return data;
         }
 
-        private void CreateContactData(IEnumerable<Contact> contacts, IDictionary<string, IContact> clientList, IDictionary<string, IContact> contactList, HashedSet<IContact> data)
+        private void CreateContactData(IEnumerable<Contact> contacts, IDictionary<string, IContact> clientList, IDictionary<string, IContact> contactList, HashSet<IContact> data)
         {
             foreach (var contact in contacts)
             {
@@ -215,7 +215,7 @@ namespace Plugin.LimePro
             }
         }
 
-        private void CreateClientData(IEnumerable<Client> clients, IDictionary<string, IContact> clientList, HashedSet<IContact> data)
+        private void CreateClientData(IEnumerable<Client> clients, IDictionary<string, IContact> clientList, HashSet<IContact> data)
         {
             foreach (Client client in clients)
             {
@@ -344,7 +344,7 @@ namespace Plugin.LimePro
                 {
                     // Launches a URI of the form "limecrm:person.<Databas>.<Server>?<id>", which
                     // the OS passes to whichever handler is registered for that scheme.
-                    System.Diagnostics.Process.Start(string.Format("limecrm:{0}.{1}.{2}?{3}", "person",
+                    DesktopUtil.Open(string.Format("limecrm:{0}.{1}.{2}?{3}", "person",
 Plugin.LimePro.Properties.Settings.Default.Databas,
 Plugin.LimePro.Properties.Settings.Default.Server,
 contact.CustomProperties["contactid"]));
@@ -355,7 +355,7 @@ contact.CustomProperties["contactid"]));
             {
                 data.Add(new MenuCommand("Öppna företag i Lime Pro", () =>
                 {
-                    System.Diagnostics.Process.Start(string.Format("limecrm:{0}.{1}.{2}?{3}", "company",
+                    DesktopUtil.Open(string.Format("limecrm:{0}.{1}.{2}?{3}", "company",
 Plugin.LimePro.Properties.Settings.Default.Databas,
 Plugin.LimePro.Properties.Settings.Default.Server,
 contact.CustomProperties["clientid"]));
