@@ -11,7 +11,9 @@ namespace RalneRo.Tests
 {
     /// <summary>
     /// Runs a test body in a new AppDomain that has the program stand-in as entry assembly and
-    /// its config file, whose basicData/basicMeta endpoints first point at the given address.
+    /// its config file, whose basicData/basicMeta endpoints first point at the given address
+    /// (the body reads it as Url). The environment that TestEnvironment sets in that domain is
+    /// put back afterwards.
     /// </summary>
     internal static class ProgramDomain
     {
@@ -23,8 +25,14 @@ namespace RalneRo.Tests
             return Path.GetFullPath(Path.Combine(Bin, "..", "tests", "data", name));
         }
 
+        public static string Url
+        {
+            get { return (string)AppDomain.CurrentDomain.GetData("url"); }
+        }
+
         public static void Run(string url, CrossAppDomainDelegate body)
         {
+            var environment = new[] { "XDG_DATA_HOME", "DESKTOP_OPEN_LOG", "PATH" }.ToDictionary(v => v, Environment.GetEnvironmentVariable);
             var config = XElement.Load(Config);
             foreach (var endpoint in config.Descendants("endpoint"))
                 endpoint.SetAttributeValue("address", url);
@@ -33,11 +41,27 @@ namespace RalneRo.Tests
             try
             {
                 domain.ExecuteAssembly(Path.Combine(Bin, "ProgramHost.exe"));
-                domain.DoCallBack(body);
+                domain.SetData("url", url);
+                domain.DoCallBack(new Body { Run = body }.Call);
             }
             finally
             {
                 AppDomain.Unload(domain);
+                foreach (var variable in environment)
+                    Environment.SetEnvironmentVariable(variable.Key, variable.Value);
+            }
+        }
+
+        /// <summary>Hands a failure back as a plain exception: xunit's own don't cross domains.</summary>
+        [Serializable]
+        class Body
+        {
+            public CrossAppDomainDelegate Run;
+
+            public void Call()
+            {
+                try { Run(); }
+                catch (Exception e) { throw new Exception(e.ToString()); }
             }
         }
 
