@@ -58,7 +58,7 @@ namespace RalneRo.Tests
 
                 Assert.Equal("070-123 45 67", formatted);
                 Assert.Equal(new[] { "contact-1", "Anna Andersson", "Acme AB", "CEO" }, new[] { anna.PluginContactId, anna.Name, anna.Company, anna.Title });
-                Assert.Equal("1", anna.CustomProperties["ClientIdRel"]);
+                Assert.Equal(new[] { "1", "anna@acme.example" }, new[] { anna.CustomProperties["ClientIdRel"], anna.CustomProperties["Email"] });
                 Assert.Equal("client-1", acme.Contacts.Single().PluginContactId);
                 Assert.Equal("Box 12", acme.Contacts.Single().CustomProperties["Address"]);
                 Assert.Equal(new[] { "Anna Andersson" }, acme.SubContactContainers.Select(c => c.Name));

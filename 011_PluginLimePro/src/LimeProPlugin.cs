@@ -301,6 +301,7 @@ namespace Plugin.LimePro
                 {
                     Id = person.Id,
                     Name = person.Fields["name"].Text,
+                    Email = person.Fields["email"].Text,
                     CellPhoneNumber = person.Fields["mobilephone"].Text,
                     PhoneNumber = person.Fields["phone"].Text,
                     Title = person.Fields["position"].Text,
