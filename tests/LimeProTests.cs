@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,7 +22,6 @@ namespace RalneRo.Tests
         static DataSourcePlugin FillSettings(string systemUrl, string databas, string server)
         {
             var plugin = PluginManager.Instance.GetAllPlugins().Single(p => p.ID == "limepro");
-            var context = SynchronizationContext.Current;
             using (var host = new Form())
             {
                 var panel = plugin.GetSettingsForm();
@@ -31,9 +31,8 @@ namespace RalneRo.Tests
                 panel.Controls["DatabasTextBox"].Text = databas;
                 panel.Controls["ServerTextBox"].Text = server;
             }
-            // The window leaves WinForms' synchronization context on the thread; Mono's web requests
-            // post their completions to it and, with no message loop running, wait out the timeout.
-            SynchronizationContext.SetSynchronizationContext(context);
+            // The window leaves WinForms' synchronization context on the thread, as the program's
+            // UI thread has it when a call or a search looks up contacts.
             return plugin;
         }
 
@@ -63,6 +62,32 @@ namespace RalneRo.Tests
                 Assert.Equal("Box 12", acme.Contacts.Single().CustomProperties["Address"]);
                 Assert.Equal(new[] { "Anna Andersson" }, acme.SubContactContainers.Select(c => c.Name));
                 Assert.Equal(6, ContactManager.Instance.GetContactContainers().Count);
+            });
+        }
+
+        [Fact]
+        public void LookupsOnTheUIThreadDoNotWaitForTheServiceTimeout()
+        {
+            ProgramDomain.WithServer(Lime, () =>
+            {
+                Start();
+                var names = new List<string>();
+                var lookups = 0;
+                var window = new Form();
+                var timer = new System.Windows.Forms.Timer { Interval = 500 };
+                // As the call pop-ups do: lookups from the running message loop, now and then. One
+                // that waits for the service's timeout (a minute) still finds the contacts loaded before.
+                timer.Tick += delegate
+                {
+                    names.AddRange(ContactManager.Instance.GetContactContainers().Where(c => c.Name == "Bolaget HB").Select(c => c.Name));
+                    if (++lookups == 8)
+                        window.Close();
+                };
+                window.Shown += delegate { timer.Start(); };
+                var started = DateTime.Now;
+                Application.Run(window);
+                Assert.Equal(8, names.Count);
+                Assert.True(DateTime.Now - started < TimeSpan.FromSeconds(30));
             });
         }
 

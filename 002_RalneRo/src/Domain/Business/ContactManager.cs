@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using RalneRo.API.Classes;
 using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
@@ -38,7 +39,20 @@ namespace RalneRo.Domain.Business
                 if (!_contacts.TryGetValue(plugin, out known))
                     known = new Dictionary<string, IContact>();
                 kept[plugin] = known;
-                var contacts = plugin.LoadCachedContacts();
+                // Without the caller's synchronization context: Mono's web requests post their
+                // completions to it, and a plugin's web-service call made on the UI thread would
+                // wait for that blocked thread until it times out.
+                var context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                ISet<IContact> contacts;
+                try
+                {
+                    contacts = plugin.LoadCachedContacts();
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(context);
+                }
                 if (contacts != null)
                     foreach (var contact in contacts)
                         known[contact.PluginContactId] = contact;
