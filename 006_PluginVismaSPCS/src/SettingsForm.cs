@@ -9,6 +9,7 @@ namespace Plugin.VismaSPCS
     {
         public SettingsForm()
         {
+            Size = new System.Drawing.Size(350, 60);
             var table = new TableLayoutPanel { ColumnCount = 2, Dock = DockStyle.Fill };
             AddRow(table, "Systemkatalog", "PathSystem");
             AddRow(table, "Företagskatalog", "PathFtg");
