@@ -2,7 +2,7 @@ using System.Configuration;
 
 namespace Plugin.Solvenex.Properties
 {
-    internal sealed class Settings : ApplicationSettingsBase
+    internal sealed class Settings : RalneRo.API.Util.PluginSettings
     {
         private static readonly Settings defaultInstance = (Settings) Synchronized(new Settings());
 
