@@ -452,7 +452,7 @@ namespace RalneRo.UI.Views {
             File.WriteAllText ( sfd.FileName, output.ToString ( ), Encoding.GetEncoding ( "iso8859-1" ) );
             if ( MessageBox.Show ( language.GetLocalizedString ( "History_OpenExportedFile" ), "Easy CRM Integration", MessageBoxButtons.YesNo,
               MessageBoxIcon.Question ) == DialogResult.Yes ) {
-              System.Diagnostics.Process.Start ( sfd.FileName );
+              DesktopUtil.Open ( sfd.FileName );
             }
           }
           catch ( Exception ex ) {
