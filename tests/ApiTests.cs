@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using RalneRo.API.Classes;
 using RalneRo.API.Classes.ContactItems;
@@ -126,6 +128,33 @@ namespace RalneRo.Tests
             Assert.Equal("Unknown contact", language.GetLocalizedString("Common_UnknownContact"));
             Assert.Equal("No_Such_Key", language.GetLocalizedString("No_Such_Key"));
             Assert.Equal("Call history", Localization.MainMenu_History);
+
+            // A key that only the default table holds comes from it beside a culture table.
+            var culture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("sv-SE");
+            try
+            {
+                var texts = new Language("RalneRo.Tests.Texts", typeof(ApiTests).Assembly);
+                Assert.Equal("Hej", texts.GetLocalizedString("Greeting"));
+                Assert.Equal("Default text", texts.GetLocalizedString("OnlyDefault"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ALanguageKeyTakenAwayLeavesTheControlsTextFree()
+        {
+            var language = new Language("RalneRo.UI.Localization.Localization", typeof(Localization).Assembly);
+            var label = new Label();
+            language.SetLanguageKey(label, "Common_UnknownContact");
+            Assert.Equal("Unknown contact", label.Text);
+
+            language.SetLanguageKey(label, "");
+            label.Text = "Anna";
+            Assert.Equal("Anna", label.Text);
         }
     }
 }

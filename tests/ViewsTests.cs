@@ -252,6 +252,45 @@ namespace RalneRo.Tests
             Assert.Same(sub, manager.CurrentControl);
         }
 
+        private class PointerListBox : ListBox
+        {
+            public void MoveAndClick(int x, int y)
+            {
+                OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+                Application.DoEvents();
+                OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            }
+        }
+
+        [Fact]
+        public void ListBoxArrowOfAScrolledRowOpensItsSubContacts()
+        {
+            LoadContacts(Enumerable.Range(1, 6).Select(n =>
+            {
+                var company = ContactFactory.CreateCompanyContact(new Source(), "company" + n);
+                company.Name = "Company " + n;
+                company.SubContacts.Add(Person("Member " + n, "070123456" + n));
+                return (IContact)company;
+            }).ToArray());
+            using (var form = new Form { ClientSize = new System.Drawing.Size(300, 120) })
+            {
+                var manager = new Manager { Dock = DockStyle.Fill };
+                form.Controls.Add(manager);
+                var list = new PointerListBox();
+                manager.SetControl(list);
+                list.SetItems(ContactManager.Instance.GetContactContainers());
+                form.Show();
+                list.SelectedIndex = 5;
+                list.ScrollToSelected();
+
+                // The arrow at the right end of the last row, which the scroll brought to the bottom.
+                list.MoveAndClick(list.Width - 10, list.Height - list.Margin.Bottom - 17);
+
+                var sub = Assert.IsType<ListBox>(manager.CurrentControl);
+                Assert.Equal("Company 6", sub.ItemsParent.Name);
+            }
+        }
+
         [Fact]
         public void SortableBindingListSortsNullValuesFirst()
         {

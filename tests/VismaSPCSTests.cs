@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using RalneRo.API.Classes;
+using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
 using RalneRo.Domain.Business;
 using RalneRo.Util;
@@ -54,6 +55,8 @@ namespace RalneRo.Tests
             var person = (IPersonContact) customer.SubContactContainers.Single().Contacts.Single();
             Assert.Equal("Anna Andersson", person.Name);
             Assert.Equal("Inköpschef", person.Title);
+            var address = customer.Contacts.First().Items.OfType<Address>().Single();
+            Assert.Equal("Box 1\n123 45 Storstad\n".Replace("\n", Environment.NewLine), address.Value);
             Assert.Equal("Bult och Mutter HB", containers.Single(c => c.Contacts.First().PluginContactId == "supplierL200").Name);
             string formatted = null;
             Assert.Equal("Anna Andersson", ContactManager.Instance.GetContactsFromNumber("+46701112233", ref formatted).First().Name);

@@ -135,15 +135,15 @@ namespace RalneRo.UI.Localization
                 }
                 if (assembly != null) break;
             }
-            // Only one manager is built, preferring specific over neutral over default. The
-            // default manager is set only when no culture table exists, and a previous default is
-            // not cleared here.
+            // One culture manager is built, preferring specific over neutral. The default manager
+            // is built whenever the default table exists, and a previous default is not cleared
+            // here.
             _resourceManager = null;
             if (resourceManagerFound != null)
                 _resourceManager = new ResourceManager(resourceManagerFound, assembly);
             else if (resourceManagerFoundNeutral != null)
                 _resourceManager = new ResourceManager(resourceManagerFoundNeutral, assembly);
-            else if (resourceManagerFoundDefault != null)
+            if (resourceManagerFoundDefault != null)
                 _resourceManagerDefault = new ResourceManager(resourceManagerFoundDefault, assembly);
         }
         #region IExtenderProvider Members
@@ -176,12 +176,16 @@ namespace RalneRo.UI.Localization
         }
         public void SetLanguageKey(object component, string value)
         {
-            // A null or empty key removes the component from localization, but its current text
-            // and any attached handler stay as they are.
+            // A null or empty key removes the component from localization and detaches its
+            // handler, but its current text stays as it is.
             if (string.IsNullOrEmpty(value))
             {
                 if (_keys.ContainsKey(component))
                     _keys.Remove(component);
+                if (component is Control)
+                    (component as Control).TextChanged -= ControlTextChanged;
+                else if (component is ToolStripItem)
+                    (component as ToolStripItem).TextChanged -= ControlTextChanged;
                 return;
             }
             if (_keys.ContainsKey(component))

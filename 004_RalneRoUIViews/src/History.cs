@@ -98,8 +98,8 @@ namespace RalneRo.UI.Views {
       int oldIndex = 0;
 
       if ( uxData.SelectedRows.Count > 0 && uxData.SelectedRows[ 0 ].DataBoundItem != null &&
-          uxData.SelectedRows[ 0 ].DataBoundItem is Call ) {
-        oldSelected = (Call)uxData.SelectedRows[ 0 ].DataBoundItem;
+          uxData.SelectedRows[ 0 ].DataBoundItem is HistoryEntryViewModel ) {
+        oldSelected = ( (HistoryEntryViewModel)uxData.SelectedRows[ 0 ].DataBoundItem ).Call;
       }
 
       if ( uxData.SelectedRows.Count > 0 ) {
@@ -123,7 +123,7 @@ namespace RalneRo.UI.Views {
 
       if ( oldSelected != null ) {
         foreach ( DataGridViewRow row in uxData.Rows ) {
-          if ( row.DataBoundItem == oldSelected ) {
+          if ( oldSelected.Equals ( ( (HistoryEntryViewModel)row.DataBoundItem ).Call ) ) {
             row.Selected = true;
             return;
           }
@@ -323,9 +323,9 @@ namespace RalneRo.UI.Views {
           }
         }
 
-        // With no linked items, uxCall falls back to the localized "Call" label plus the formatted
-        // number.
-        if ( vm.Items.Count == 0 ) {
+        // With no linked item of the call's own number, uxCall falls back to the localized "Call"
+        // label plus the formatted number.
+        if ( !vm.Items.Any ( it => PhoneNumberUtil.EqualPhoneNumbers ( it.Value, vm.Number ) ) ) {
           uxCall.Text = string.Format ( "{0}: {1}", language.GetLocalizedString ( "CallHistory_Call" ),
                                          vm.FormattedNumber );
         }

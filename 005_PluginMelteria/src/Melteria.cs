@@ -90,118 +90,122 @@ namespace Plugin.Melteria
             // One session is used for the whole load, so customer.Kontakter can be read inside the
             // loop.
             var session = _sessionFactory.OpenSession();
-
-            // Get customers
-            var customers = session.CreateCriteria<Model.Kund>().List<Model.Kund>();
-            foreach (var customer in customers)
+            try
             {
-                // The "k-" and "p-" prefixes keep company and person ids apart even when both
-                // tables use the same RecId.
-                var customerContact = ContactFactory.CreateCompanyContact(this, "k-" + customer.RecId.ToString());
-                customerContact.Name = customer.Namn;
-                if (!String.IsNullOrEmpty(customer.Tel))
+                // Get customers
+                var customers = session.CreateCriteria<Model.Kund>().List<Model.Kund>();
+                foreach (var customer in customers)
                 {
-                    customerContact.Items.Add(new Phone(customer.Tel, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
-                }
-                if (!String.IsNullOrEmpty(customer.Mobil))
-                {
-                    customerContact.Items.Add(new PhoneMobile(customer.Mobil, ContactItem.FlagTypes.Work));
-                }
-                if (!String.IsNullOrEmpty(customer.Email))
-                {
-                    customerContact.Items.Add(new Email(customer.Email, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
-                }
-                if (!String.IsNullOrEmpty(customer.Web))
-                {
-                    customerContact.Items.Add(new Www(customer.Web, ContactItem.FlagTypes.None));
-                }
-                if (!String.IsNullOrEmpty(customer.Postadress))
-                {
-                    var address = new StringBuilder();
-                    address.AppendLine(customer.Postadress);
-                    if (!String.IsNullOrEmpty(customer.Postadress2))
+                    // The "k-" and "p-" prefixes keep company and person ids apart even when both
+                    // tables use the same RecId.
+                    var customerContact = ContactFactory.CreateCompanyContact(this, "k-" + customer.RecId.ToString());
+                    customerContact.Name = customer.Namn;
+                    if (!String.IsNullOrEmpty(customer.Tel))
                     {
-                        address.AppendLine(customer.Postadress2);
+                        customerContact.Items.Add(new Phone(customer.Tel, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
                     }
-                    if (!String.IsNullOrEmpty(customer.Postadress3))
+                    if (!String.IsNullOrEmpty(customer.Mobil))
                     {
-                        address.AppendLine(customer.Postadress3);
+                        customerContact.Items.Add(new PhoneMobile(customer.Mobil, ContactItem.FlagTypes.Work));
                     }
-                    // Trimmed so an empty postal code or city leaves no leading or trailing space.
-                    address.AppendLine(String.Format("{0} {1}", customer.Postnr, customer.Postort).Trim());
-                    if (!String.IsNullOrEmpty(customer.Land))
+                    if (!String.IsNullOrEmpty(customer.Email))
                     {
-                        address.AppendLine(customer.Land);
+                        customerContact.Items.Add(new Email(customer.Email, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
                     }
-                    customerContact.Items.Add(new Address(address.ToString(), ContactItem.FlagTypes.None));
-                }
-                if (!String.IsNullOrEmpty(customer.BAdress))
-                {
-                    var address = new StringBuilder();
-                    address.AppendLine(customer.BAdress);
-                    if (!String.IsNullOrEmpty(customer.BAdress2))
+                    if (!String.IsNullOrEmpty(customer.Web))
                     {
-                        address.AppendLine(customer.BAdress2);
+                        customerContact.Items.Add(new Www(customer.Web, ContactItem.FlagTypes.None));
                     }
-                    if (!String.IsNullOrEmpty(customer.BAdress3))
+                    if (!String.IsNullOrEmpty(customer.Postadress))
                     {
-                        address.AppendLine(customer.BAdress3);
-                    }
-                    address.AppendLine(String.Format("{0} {1}", customer.BPostnr, customer.BOrt).Trim());
-                    if (!String.IsNullOrEmpty(customer.Land))
-                    {
-                        address.AppendLine(customer.Land);
-                    }
-                    customerContact.Items.Add(new Address(address.ToString(), ContactItem.FlagTypes.None));
-                }
-                // Only companies go into the set at the top level; persons are reached through
-                // SubContacts.
-                cache.Add(customerContact);
-
-                // Get contacts
-                foreach (var person in customer.Kontakter)
-                {
-                    // A person linked to several companies gets the same id under each of them.
-                    var contact = ContactFactory.CreatePersonContact(this, "p-" + person.RecId.ToString());
-                    contact.Name = person.Namn;
-                    // The company name comes from the parent row, not from the person.
-                    contact.Company = customer.Namn;
-                    contact.Title = person.Beff_Namn;
-                    if (!String.IsNullOrEmpty(person.TelArbete))
-                    {
-                        contact.Items.Add(new Phone(person.TelArbete, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
-                    }
-                    if (!String.IsNullOrEmpty(person.TelHem))
-                    {
-                        contact.Items.Add(new Phone(person.TelHem, ContactItem.FlagTypes.Home));
-                    }
-                    if (!String.IsNullOrEmpty(person.Mobil))
-                    {
-                        contact.Items.Add(new PhoneMobile(person.Mobil, ContactItem.FlagTypes.None));
-                    }
-                    if (!String.IsNullOrEmpty(person.Email))
-                    {
-                        contact.Items.Add(new Email(person.Email, ContactItem.FlagTypes.None));
-                    }
-                    if (!String.IsNullOrEmpty(person.Gata))
-                    {
-                        var addressSb = new StringBuilder();
-                        addressSb.AppendLine(person.Gata);
-                        // Same layout as the company address, without the extra street lines.
-                        addressSb.AppendLine(String.Format("{0} {1}", person.Postnr, person.Ort).Trim());
-                        if (!String.IsNullOrEmpty(person.Land))
+                        var address = new StringBuilder();
+                        address.AppendLine(customer.Postadress);
+                        if (!String.IsNullOrEmpty(customer.Postadress2))
                         {
-                            addressSb.AppendLine(person.Land);
+                            address.AppendLine(customer.Postadress2);
                         }
-                        contact.Items.Add(new Address(addressSb.ToString(), ContactItem.FlagTypes.None));
+                        if (!String.IsNullOrEmpty(customer.Postadress3))
+                        {
+                            address.AppendLine(customer.Postadress3);
+                        }
+                        // Trimmed so an empty postal code or city leaves no leading or trailing space.
+                        address.AppendLine(String.Format("{0} {1}", customer.Postnr, customer.Postort).Trim());
+                        if (!String.IsNullOrEmpty(customer.Land))
+                        {
+                            address.AppendLine(customer.Land);
+                        }
+                        customerContact.Items.Add(new Address(address.ToString(), ContactItem.FlagTypes.None));
                     }
-                    customerContact.SubContacts.Add(contact);
+                    if (!String.IsNullOrEmpty(customer.BAdress))
+                    {
+                        var address = new StringBuilder();
+                        address.AppendLine(customer.BAdress);
+                        if (!String.IsNullOrEmpty(customer.BAdress2))
+                        {
+                            address.AppendLine(customer.BAdress2);
+                        }
+                        if (!String.IsNullOrEmpty(customer.BAdress3))
+                        {
+                            address.AppendLine(customer.BAdress3);
+                        }
+                        address.AppendLine(String.Format("{0} {1}", customer.BPostnr, customer.BOrt).Trim());
+                        if (!String.IsNullOrEmpty(customer.Land))
+                        {
+                            address.AppendLine(customer.Land);
+                        }
+                        customerContact.Items.Add(new Address(address.ToString(), ContactItem.FlagTypes.None));
+                    }
+                    // Only companies go into the set at the top level; persons are reached through
+                    // SubContacts.
+                    cache.Add(customerContact);
+
+                    // Get contacts
+                    foreach (var person in customer.Kontakter)
+                    {
+                        // A person linked to several companies gets the same id under each of them.
+                        var contact = ContactFactory.CreatePersonContact(this, "p-" + person.RecId.ToString());
+                        contact.Name = person.Namn;
+                        // The company name comes from the parent row, not from the person.
+                        contact.Company = customer.Namn;
+                        contact.Title = person.Beff_Namn;
+                        if (!String.IsNullOrEmpty(person.TelArbete))
+                        {
+                            contact.Items.Add(new Phone(person.TelArbete, ContactItem.FlagTypes.Work | ContactItem.FlagTypes.Preferred));
+                        }
+                        if (!String.IsNullOrEmpty(person.TelHem))
+                        {
+                            contact.Items.Add(new Phone(person.TelHem, ContactItem.FlagTypes.Home));
+                        }
+                        if (!String.IsNullOrEmpty(person.Mobil))
+                        {
+                            contact.Items.Add(new PhoneMobile(person.Mobil, ContactItem.FlagTypes.None));
+                        }
+                        if (!String.IsNullOrEmpty(person.Email))
+                        {
+                            contact.Items.Add(new Email(person.Email, ContactItem.FlagTypes.None));
+                        }
+                        if (!String.IsNullOrEmpty(person.Gata))
+                        {
+                            var addressSb = new StringBuilder();
+                            addressSb.AppendLine(person.Gata);
+                            // Same layout as the company address, without the extra street lines.
+                            addressSb.AppendLine(String.Format("{0} {1}", person.Postnr, person.Ort).Trim());
+                            if (!String.IsNullOrEmpty(person.Land))
+                            {
+                                addressSb.AppendLine(person.Land);
+                            }
+                            contact.Items.Add(new Address(addressSb.ToString(), ContactItem.FlagTypes.None));
+                        }
+                        customerContact.SubContacts.Add(contact);
+                    }
                 }
             }
-            // Not reached when a query or the trimming of a null column throws, so the session
-            // then stays open.
-            session.Close();
-            session.Dispose();
+            finally
+            {
+                // Closed also when a query or the trimming of a null column throws.
+                session.Close();
+                session.Dispose();
+            }
 
             return cache;
         }

@@ -41,7 +41,7 @@ namespace Plugin.VismaSPCS
             }
             // The registry key is opened read-only. Its AdkDll value gives the folder that holds
             // Adk.dll.
-            var c = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\App Paths\\SpcsAdm.exe", false);
+            using (var c = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\App Paths\\SpcsAdm.exe", false))
             // Adk.dll is loaded from that folder so it is already in the process before any Api
             // call. If the key is missing, only a message is shown and construction continues.
             if (c != null)
@@ -144,17 +144,17 @@ namespace Plugin.VismaSPCS
                             contact.Items.Add(new Email(email, ContactItem.FlagTypes.None));
 
                         // The postal address is built only when its first line is set. For zip
-                        // "123 45" and city "Town", the combined line reads "123 45 Town", and the
-                        // city follows on its own line.
+                        // "123 45" and city "Town", the combined line reads "123 45 Town"; without a
+                        // zip the city stands on its own line.
                         if (!String.IsNullOrEmpty(nameAd))
                         {
                             var address = new StringBuilder();
                             address.AppendLine(nameAd);
                             if (!String.IsNullOrEmpty(nameDe))
                                 address.AppendLine(nameDe);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(land))
                                 address.AppendLine(land);
@@ -167,9 +167,9 @@ namespace Plugin.VismaSPCS
                         {
                             var address = new StringBuilder();
                             address.AppendLine(deliveryAd);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(land))
                                 address.AppendLine(land);
@@ -244,9 +244,9 @@ namespace Plugin.VismaSPCS
                             address.AppendLine(nameAd);
                             if (!String.IsNullOrEmpty(nameDe))
                                 address.AppendLine(nameDe);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(land))
                                 address.AppendLine(land);
@@ -257,9 +257,9 @@ namespace Plugin.VismaSPCS
                         {
                             var address = new StringBuilder();
                             address.AppendLine(deliveryAd);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(land))
                                 address.AppendLine(land);
@@ -364,9 +364,9 @@ namespace Plugin.VismaSPCS
                             address.AppendLine(nameAd);
                             if (!String.IsNullOrEmpty(nameDe))
                                 address.AppendLine(nameDe);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(country))
                                 address.AppendLine(country);
@@ -379,9 +379,9 @@ namespace Plugin.VismaSPCS
                         {
                             var address = new StringBuilder();
                             address.AppendLine(land);
-                            if (!String.IsNullOrEmpty(zip) || !String.IsNullOrEmpty(city))
+                            if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
-                            if (!String.IsNullOrEmpty(city))
+                            if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
                                 address.AppendLine(city);
                             if (!String.IsNullOrEmpty(country))
                                 address.AppendLine(country);

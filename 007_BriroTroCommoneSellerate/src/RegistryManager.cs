@@ -26,8 +26,8 @@ namespace BriroTro.Common.eSellerate
 
         public static string GetLocalMachinSetting(string key, string path, string defaultValue)
         {
-            var registryKey = GetLocalMachineRegistryKey(path);
-            return (string)registryKey.GetValue(key, defaultValue);
+            using (var registryKey = Registry.LocalMachine.OpenSubKey(path, false))
+                return registryKey == null ? defaultValue : (string)registryKey.GetValue(key, defaultValue);
 
         }
 

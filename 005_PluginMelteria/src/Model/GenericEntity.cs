@@ -26,9 +26,9 @@ namespace Plugin.Melteria.Model
             {
                 return false;
             }
-            // Two entities of the same type are equal when their id hashes match, so entities that
-            // are still transient fall back to identity.
-            return other.GetHashCode().Equals(this.GetHashCode());
+            // Two entities of the same type are equal when their ids match; entities that are
+            // still transient (default id) are equal only to themselves.
+            return !Equals(RecId, default(TId)) && RecId.Equals(((GenericEntity<TId>)other).RecId);
         }
 
         public override int GetHashCode()

@@ -190,7 +190,7 @@ namespace RalneRo.Domain.Business
                 {
                     string id = ((PluginAttributes)attribs[0]).Id;
                     // The setting lists the selected plugin ids, each followed by ";".
-                    if (Settings.Instance.DataSourcePlugins == null || !Settings.Instance.DataSourcePlugins.Contains(id + ";")) 
+                    if (Settings.Instance.DataSourcePlugins == null || !(";" + Settings.Instance.DataSourcePlugins).Contains(";" + id + ";")) 
                         continue;
                     ConstructorInfo ci = type.GetConstructor(new Type[0]);
                     if (ci == null) 
@@ -206,8 +206,8 @@ namespace RalneRo.Domain.Business
             // Keeps the user's order: plugins are sorted by where each ID first appears in the
             // setting string.
             plugins.Sort(
-                (p1, p2) => Settings.Instance.DataSourcePlugins.IndexOf(p1.ID, StringComparison.Ordinal) -
-                            Settings.Instance.DataSourcePlugins.IndexOf(p2.ID, StringComparison.Ordinal));
+                (p1, p2) => (";" + Settings.Instance.DataSourcePlugins).IndexOf(";" + p1.ID + ";", StringComparison.Ordinal) -
+                            (";" + Settings.Instance.DataSourcePlugins).IndexOf(";" + p2.ID + ";", StringComparison.Ordinal));
             return plugins.ToArray();
         }
 

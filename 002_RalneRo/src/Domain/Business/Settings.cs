@@ -236,6 +236,7 @@ namespace RalneRo.Domain.Business
                         settings.Add(setting.Name, setting.Value);
                     }
                 }
+                CurrentSessionContext.Unbind(session.SessionFactory);
             }
         }
 
@@ -256,6 +257,7 @@ namespace RalneRo.Domain.Business
                     settingDao.MakePersistent(setting);
                 }
                 trans.Commit();
+                CurrentSessionContext.Unbind(session.SessionFactory);
             }
             // Reloading after the commit clears the change list and drops cached defaults, so the
             // cache matches the database.

@@ -11,6 +11,7 @@ namespace RalneRo.Domain.Business
     public class TapiMakeCallRequestHandler
     {
         private const long TAPIMAXDESTADDRESSSIZE = 80;
+        private const int LINE_REQUEST = 17;
         private readonly string _appName;
         private bool _initialized;
         private LineCallback _lineCallbackImpl;
@@ -39,6 +40,9 @@ namespace RalneRo.Domain.Business
             IntPtr dwRegistrationInstance,
             LINEREQUESTMODE dwRequestMode,
             int bEnable);
+
+        [DllImport("tapi32.dll")]
+        static extern LineErrReturn lineShutdown(IntPtr hLineApp);
 
         [DllImport("tapi32.dll")]
         static extern LineErrReturn lineSetAppPriority(
@@ -165,11 +169,12 @@ namespace RalneRo.Domain.Business
             }
 
             // Request messages are only sent to this line application after it signs up for
-            // MAKECALL; a failure here throws before _initialized is set, so the next Enable runs
-            // the whole initialization again.
+            // MAKECALL; a failure here shuts the line application down and throws before
+            // _initialized is set, so the next Enable runs the whole initialization again.
             result = lineRegisterRequestRecipient(_hLineApp, IntPtr.Zero, LINEREQUESTMODE.MAKECALL, 1);
             if (result != LineErrReturn.LINE_OK)
             {
+                lineShutdown(_hLineApp);
                 throw new Win32Exception((int)result);
             }
 
@@ -186,7 +191,7 @@ namespace RalneRo.Domain.Business
             {
                 Initialize();
             }
-            LineErrReturn result = lineSetAppPriority("TapiTest.exe", IntPtr.Zero, IntPtr.Zero, LINEREQUESTMODE.MAKECALL, null, 1);
+            LineErrReturn result = lineSetAppPriority(AppDomain.CurrentDomain.FriendlyName, IntPtr.Zero, IntPtr.Zero, LINEREQUESTMODE.MAKECALL, null, 1);
             if (result != LineErrReturn.LINE_OK)
             {
                 throw new Win32Exception((int)result);
@@ -203,7 +208,7 @@ namespace RalneRo.Domain.Business
             {
                 return; // No work to do
             }
-            LineErrReturn result = lineSetAppPriority("TapiTest.exe", IntPtr.Zero, IntPtr.Zero, LINEREQUESTMODE.MAKECALL, null, 0);
+            LineErrReturn result = lineSetAppPriority(AppDomain.CurrentDomain.FriendlyName, IntPtr.Zero, IntPtr.Zero, LINEREQUESTMODE.MAKECALL, null, 0);
             if (result != LineErrReturn.LINE_OK)
             {
                 throw new Win32Exception((int)result);
@@ -220,8 +225,8 @@ namespace RalneRo.Domain.Business
             IntPtr dwParam2,
             IntPtr dwParam3)
         {
-            // Only MAKECALL notifications are handled; every other message is ignored.
-            if (dwParam1.ToInt32() == (int)LINEREQUESTMODE.MAKECALL)
+            // Only LINE_REQUEST messages for MAKECALL are handled; every other message is ignored.
+            if (dwMessage == LINE_REQUEST && dwParam1.ToInt32() == (int)LINEREQUESTMODE.MAKECALL)
             {
                 string numberToCall = null;
                 // The buffer matches the marshaled request layout of four 80-character fields; it
@@ -237,9 +242,9 @@ namespace RalneRo.Domain.Business
 
                     if (getReqRes != LineErrReturn.LINE_OK)
                     {
-                        // This exception is raised inside a callback invoked by unmanaged TAPI, so
-                        // no caller of Enable or Disable will catch it.
-                        throw new Win32Exception((int)getReqRes);
+                        // This runs inside a callback invoked by unmanaged TAPI, where no caller
+                        // could catch an exception, so a request that can't be fetched is dropped.
+                        return;
                     }
 
                     linereqmakecall_tag lineReqMakeCall = (linereqmakecall_tag)Marshal.PtrToStructure(

@@ -30,8 +30,10 @@ namespace RalneRo.Domain.Model
         private void LoadContactContainers()
         {
             // The lookup may set the display number through the ref argument. If it leaves it
-            // null, the normalised number is used.
-            _contactContainers = ContactManager.Instance.GetContactsFromNumber(Number, ref _formattedNumber);
+            // null, the normalised number is used. Containers assigned through the setter are kept.
+            var contactContainers = ContactManager.Instance.GetContactsFromNumber(Number, ref _formattedNumber);
+            if (_contactContainers == null)
+                _contactContainers = contactContainers;
             if (_formattedNumber == null)
                 _formattedNumber = Number;
         }

@@ -159,6 +159,7 @@ namespace RalneRo.UI.Views.Controls.Notifications
 
         public void Close()
         {
+            this.timer.Stop();
             Noparam del = null;
             // A view with no parent is not removed, and Closed is not raised.
             if (this.Parent != null)
@@ -183,6 +184,10 @@ namespace RalneRo.UI.Views.Controls.Notifications
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                this.timer.Dispose();
             }
             base.Dispose(disposing);
         }

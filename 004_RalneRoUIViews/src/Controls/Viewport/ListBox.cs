@@ -162,6 +162,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
 
             if (_items == null)
             {
+                g.Dispose();
                 return;
             }
 
@@ -193,17 +194,19 @@ namespace RalneRo.UI.Views.Controls.Viewport
                     y += ContactHeight;
                 }
 
-                g.DrawLine(
-                    new Pen(Style.BorderColor),
-                    0,
-                    y,
-                    _bitmap.Width,
-                    y);
+                using (var borderPen = new Pen(Style.BorderColor))
+                    g.DrawLine(
+                        borderPen,
+                        0,
+                        y,
+                        _bitmap.Width,
+                        y);
                 
                 y++;
 
                 index++;
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -333,11 +336,9 @@ namespace RalneRo.UI.Views.Controls.Viewport
             if (item.SubContactContainers.Count > 0)
             {
                 Point start = new Point(rectBitmapArea.Right - 5, rectBitmapArea.Top + (rectBitmapArea.Height / 2));
-                // The mouse position is in control coordinates while rows are in scrolled bitmap
-                // coordinates. Adding _scroll moves the pointer into row space before the hit
-                // test.
+                // The rows are drawn already shifted by the scroll, so the pointer in control
+                // coordinates is tested as it is.
                 Point offsetMousePos = _lastMousePos;
-                offsetMousePos.Y += _scroll;
                 // The button rectangle is shifted by the margins because _lastMousePos includes
                 // the control margin.
                 Rectangle areaSubItemsButton = new Rectangle(rectBitmapArea.Right - 18 + Margin.Left, rectBitmapArea.Top + Margin.Top, 18, rectBitmapArea.Height);
@@ -356,8 +357,9 @@ namespace RalneRo.UI.Views.Controls.Viewport
                         new Point(start.X - 5, start.Y + 5) });
             }
 
-            g.DrawLine(new Pen(Style.BorderColor), rectImageArea.Right, rectImageArea.Top,
-                rectImageArea.Right, rectImageArea.Bottom);
+            using (var borderPen = new Pen(Style.BorderColor))
+                g.DrawLine(borderPen, rectImageArea.Right, rectImageArea.Top,
+                    rectImageArea.Right, rectImageArea.Bottom);
         }
 
         /// <summary>
@@ -585,8 +587,9 @@ namespace RalneRo.UI.Views.Controls.Viewport
 						new Point(start.X - 5, start.Y + 5) });
             }
             
-            g.DrawLine(new Pen(Style.BorderColor), rectImageArea.Right, rectImageArea.Top, 
-                rectImageArea.Right, rectImageArea.Bottom);
+            using (var borderPen = new Pen(Style.BorderColor))
+                g.DrawLine(borderPen, rectImageArea.Right, rectImageArea.Top, 
+                    rectImageArea.Right, rectImageArea.Bottom);
         }
 
         /// <summary>
@@ -895,12 +898,12 @@ namespace RalneRo.UI.Views.Controls.Viewport
             // corner mask painted over both.
             g.Clear(BackColor);
             
-            g.FillRectangle(
-                new LinearGradientBrush(
+            using (var backgroundBrush = new LinearGradientBrush(
                     new Point(0, Margin.Top),
                     new Point(0, Height - Margin.Bottom),
-                    Color.FromArgb(255, 255, 255), Color.FromArgb(200, 200, 200)),
-                Margin.Left, Margin.Top,
+                    Color.FromArgb(255, 255, 255), Color.FromArgb(200, 200, 200)))
+                g.FillRectangle(backgroundBrush,
+                    Margin.Left, Margin.Top,
                     Width - Margin.Horizontal, Height - Margin.Vertical);
 
             RefreshBitmap();
@@ -932,7 +935,10 @@ namespace RalneRo.UI.Views.Controls.Viewport
             insideDrawArea.AddArc(Margin.Left, Height - Margin.Bottom - 10, 10, 10, 90f, 90f);
             regionMask.Xor(insideDrawArea);
            
-            e.Graphics.FillRegion(new SolidBrush(Style.BackColor), regionMask);
+            using (var backBrush = new SolidBrush(Style.BackColor))
+                e.Graphics.FillRegion(backBrush, regionMask);
+            insideDrawArea.Dispose();
+            regionMask.Dispose();
         }
 
         /// <summary>
