@@ -67,8 +67,8 @@ namespace RalneRo.Tests
             PluginSettings["Password"] = password == null ? "" : Password("ProtectPassword", password);
         }
 
-        /// <summary>Loads the contacts, answering each login dialog as a user would.</summary>
-        private ISet<IContact> LoadAnsweringLogin(string username, string password)
+        /// <summary>Loads the contacts, answering each login dialog as a user would; a null password cancels it.</summary>
+        private ISet<IContact> LoadAnsweringLogin(string username, string password, bool remember = true)
         {
             EventHandler answer = (sender, e) =>
             {
@@ -78,9 +78,14 @@ namespace RalneRo.Tests
                 // A dialog that keeps coming back stops the service, so the load ends.
                 if (++_dialogs > 3)
                     _service.Dispose();
+                if (password == null)
+                {
+                    ((Button)dialog.Controls["CancelButton_"]).PerformClick();
+                    return;
+                }
                 ((TextBox)dialog.Controls["UsernameTextBox"]).Text = username;
                 ((TextBox)dialog.Controls["PasswordTextBox"]).Text = password;
-                ((CheckBox)dialog.Controls["RememberCheckBox"]).Checked = true;
+                ((CheckBox)dialog.Controls["RememberCheckBox"]).Checked = remember;
                 ((Button)dialog.Controls["OkButton"]).PerformClick();
             };
             Application.Idle += answer;
@@ -120,9 +125,11 @@ namespace RalneRo.Tests
         {
             Store("anna@example.com", "wrong");
 
+            Assert.Empty(LoadAnsweringLogin(null, null));
+            Assert.Equal(1, _dialogs);
             var contacts = LoadAnsweringLogin("anna@example.com", "secret");
 
-            Assert.Equal(1, _dialogs);
+            Assert.Equal(2, _dialogs);
             Assert.Equal(7, contacts.Count);
             Assert.Equal("anna@example.com", PluginSettings["Username"]);
             Assert.NotEqual("secret", PluginSettings["Password"]);
@@ -130,11 +137,22 @@ namespace RalneRo.Tests
         }
 
         [Fact]
-        public void WithoutStoredCredentialsTheLoginComesFirstAndTheContactsOnTheNextLoad()
+        public void RefusedCredentialsGiveWayToTheTypedOnesWithoutRemember()
+        {
+            Store("anna@example.com", "wrong");
+
+            Assert.Equal(7, LoadAnsweringLogin("anna@example.com", "secret", false).Count);
+            Assert.Equal(7, Plugin.LoadCachedContacts().Count);
+            Assert.Equal(1, _dialogs);
+            Assert.Equal("wrong", Password("UnprotectPassword", (string)PluginSettings["Password"]));
+        }
+
+        [Fact]
+        public void WithoutStoredCredentialsTheLoginComesFirstAndThenTheContacts()
         {
             Store(null, null);
 
-            Assert.Empty(LoadAnsweringLogin("anna@example.com", "secret"));
+            Assert.Equal(7, LoadAnsweringLogin("anna@example.com", "secret").Count);
             Assert.Equal(1, _dialogs);
             Assert.Equal(7, Plugin.LoadCachedContacts().Count);
         }

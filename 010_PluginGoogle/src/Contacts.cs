@@ -52,7 +52,7 @@ namespace Plugin.Google
 
         #region Methods
 
-        private void ShowLoginDialog()
+        private bool ShowLoginDialog()
         {
             using (LoginDialog dialog = new LoginDialog()) {
 
@@ -76,9 +76,12 @@ namespace Plugin.Google
 
                     }
 
+                    return true;
+
                 }
 
             }
+            return false;
         }
 
         #endregion
@@ -99,8 +102,8 @@ namespace Plugin.Google
 
                 global::Google.Contacts.ContactsRequest request = GetContactsRequest();
                 if (request == null) {
-                    // No stored credentials: the login dialog has already been shown, and an empty
-                    // set is returned. The contacts load only on the next call.
+                    // No typed or stored credentials and the login dialog was cancelled: an empty
+                    // set is returned.
                     return result;
                 }
 
@@ -241,11 +244,10 @@ namespace Plugin.Google
 
             } catch (global::Google.GData.Client.InvalidCredentialsException) {
 
-                this.ShowLoginDialog();
-                // A failed login opens the dialog and loads again; this repeats as long as the
-                // credentials keep being rejected. If the dialog is cancelled, the stored settings
-                // are unchanged and the next attempt fails the same way.
-                return LoadCachedContacts();
+                // A failed login opens the dialog and loads again with the typed credentials; this
+                // repeats as long as they keep being rejected. A cancelled dialog ends the load.
+                if (this.ShowLoginDialog())
+                    return LoadCachedContacts();
 
             }
 
@@ -279,22 +281,23 @@ namespace Plugin.Google
         public global::Google.Contacts.ContactsRequest GetContactsRequest()
         {
 
-            if (string.IsNullOrEmpty(Properties.Settings.Default.Username) ||
-                string.IsNullOrEmpty(Properties.Settings.Default.Password)) {
+            // Credentials typed in the login dialog come before the stored ones. Without either,
+            // the dialog asks for them, and no request is built if it is cancelled.
+            if (_password == null && (string.IsNullOrEmpty(Properties.Settings.Default.Username) ||
+                string.IsNullOrEmpty(Properties.Settings.Default.Password)) && !this.ShowLoginDialog()) {
 
-                this.ShowLoginDialog();
                 return null;
 
             }
 
-            _username = Properties.Settings.Default.Username;
-            // The stored password is kept in protected form and is unprotected only when the
-            // request is built.
-            _password = Properties.Settings.Default.Password;
+            // Typed or stored, the password is kept in protected form and is unprotected only when
+            // the request is built.
+            string username = _password != null ? _username : Properties.Settings.Default.Username;
+            string password = _password ?? Properties.Settings.Default.Password;
             
             // AutoPaging makes the feeds fetch every page, so the loops above see all groups and
             // contacts rather than only the first page.
-            var request = new global::Google.Contacts.ContactsRequest(new global::Google.GData.Client.RequestSettings("RalneRo", _username, Common.UnprotectPassword(_password)) { AutoPaging = true });
+            var request = new global::Google.Contacts.ContactsRequest(new global::Google.GData.Client.RequestSettings("RalneRo", username, Common.UnprotectPassword(password)) { AutoPaging = true });
 
             return request;
         }
