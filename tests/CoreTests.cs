@@ -149,10 +149,19 @@ namespace RalneRo.Tests
             PhoneManager.Instance.IncomingShowContact += (sender, call) => events.Add("show " + call.Number);
 
             Assert.Equal("incoming +46701234567", SendToEasy("ralnero:%2B46701234567/INCOMINGCALL", events));
+            // A handler's failure still closes the connection, and the listener goes on.
+            PhoneManager.Instance.Incoming += (sender, call) => { if (call.Number == "0709") throw new InvalidOperationException(); };
+            using (var client = new TcpClient("127.0.0.1", 8089) { ReceiveTimeout = 5000 })
+            {
+                var bytes = Encoding.UTF8.GetBytes("ralnero:0709/INCOMINGCALL");
+                client.GetStream().Write(bytes, 0, bytes.Length);
+                Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
+            }
+            Assert.Equal("incoming 0709", events.Take());
             Assert.Equal("show 0701234567", SendToEasy("ralnero:0701234567/SHOWCONTACT", events));
             Assert.Equal("incoming 08123456", SendToEasy("ralnero:08123456", events));
             // Only the INCOMINGCALL message is saved on arrival.
-            Assert.Equal(new[] { "+46701234567" }, PhoneManager.Instance.GetRecentCalls(10).Select(c => c.Number));
+            Assert.Equal(new[] { "0709", "+46701234567" }, PhoneManager.Instance.GetRecentCalls(10).Select(c => c.Number));
         }
 
         [Fact]

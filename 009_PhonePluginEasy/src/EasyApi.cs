@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using PhonePlugin.Easy.Exception;
+using RalneRo.API.Logging;
 
 namespace PhonePlugin.Easy
 {
@@ -72,36 +73,46 @@ namespace PhonePlugin.Easy
         {
             NetworkStream ns = ((TcpClient) client).GetStream();
 
-            if (ns.CanRead)
+            try
             {
-                byte[] data = new byte[((TcpClient) client).ReceiveBufferSize];
-
-                ns.Read(data, 0, ((TcpClient)client).ReceiveBufferSize);
-
-                String s = Encoding.UTF8.GetString(data);
-
-                // Drops the leading scheme text by length only; a payload shorter than that prefix
-                // throws here.
-                s = s.Substring("ralnero:".Length);
-
-                if (Incoming != null)
+                if (ns.CanRead)
                 {
-                    // The buffer is zero-filled past the received bytes, so the first NUL marks
-                    // the end of the message.
-                    int end = s.IndexOf('\0');
+                    byte[] data = new byte[((TcpClient) client).ReceiveBufferSize];
 
-                    BeldelinEventArgs e = new BeldelinEventArgs
+                    ns.Read(data, 0, ((TcpClient)client).ReceiveBufferSize);
+
+                    String s = Encoding.UTF8.GetString(data);
+
+                    // Drops the leading scheme text by length only; a payload shorter than that prefix
+                    // throws here and is dropped below.
+                    s = s.Substring("ralnero:".Length);
+
+                    if (Incoming != null)
                     {
-                        CallId = s.Substring(0, end)
-                    };
+                        // The buffer is zero-filled past the received bytes, so the first NUL marks
+                        // the end of the message.
+                        int end = s.IndexOf('\0');
 
-                    FireEvent(Incoming, e);
+                        BeldelinEventArgs e = new BeldelinEventArgs
+                        {
+                            CallId = s.Substring(0, end)
+                        };
+
+                        FireEvent(Incoming, e);
+                    }
                 }
             }
+            catch (System.Exception ex)
+            {
+                // A message that can't be read or handled is dropped; the listener goes on.
+                LogManager.GetLogger().Error("Unable to handle a message from the phone system.", ex);
+            }
+            finally
+            {
+                ((TcpClient) client).Close();
 
-            ((TcpClient) client).Close();
-
-            ns.Close();
+                ns.Close();
+            }
         }
 
         private void FireEvent(BeldelinEventHandler method, BeldelinEventArgs e)
