@@ -90,6 +90,8 @@ namespace RalneRo.Tests
                 Assert.Equal(new[] { 1, 2, 3 }, companies.Select(c => c.Id));
                 Assert.Equal("Acme AB", companies[0]["name"]);
                 Assert.Equal("Göteborg", companies[1].Fields["postalcity"].Text);
+                companies[1]["postalcity"] = "Malmö";
+                Assert.Equal("Malmö", companies[1].Fields["postalcity"].ToString());
             });
         }
 
@@ -104,6 +106,8 @@ namespace RalneRo.Tests
                 Record added = companies.Add();
                 added["name"] = "Delta AB";
                 companies[1]["name"] = "Bolaget AB";
+                companies[1].Document = new Document("file");
+                companies[0]["postalcity"] = null;
                 companies.Update();
 
                 Record created = Record.Create("company");
@@ -115,6 +119,7 @@ namespace RalneRo.Tests
                 Assert.DoesNotContain(companies, c => c.Modified);
                 Assert.Equal(new[] { "Acme AB", "Bolaget AB", "Cirkus AB", "Delta AB", "Ekonomi AB" },
                     query.Execute().Select(c => (string)c["name"]));
+                Assert.Equal("", Record.Open("company", 1, new[] { "postalcity" })["postalcity"]);
             });
         }
 

@@ -182,6 +182,7 @@ namespace Nordalix.DataAccess {
 					case "IS NOT":
 					case "ISNOT":
 					case "ISNOTNULL":
+					case "IS NOT NULL":
 						return ConditionOperator.IsNotNull;
 					default:
 						throw new NotSupportedException("The specified condition operator \"" + op + "\" is not supported.");

@@ -25,8 +25,9 @@ namespace Nordalix.DataAccess {
 		/// </summary>
 		public string Value {
 			get { return _value; }
-			// Any assignment marks the value modified, even one that stores the same string again.
-			set { _value = value; _modified = true; }
+			// Any assignment replaces the text, which described the old value, and marks the value
+			// modified, even one that stores the same string again.
+			set { _value = value; Text = value; _modified = true; }
 		}
 
 		/// <summary>
@@ -64,8 +65,8 @@ namespace Nordalix.DataAccess {
 				return;
 			}
 			// Other types use their own ToString, which follows the current culture. A null value
-			// throws here.
-			Value = value.ToString ();
+			// clears the field.
+			Value = value == null ? null : value.ToString ();
 		}
 
 		/// <summary>

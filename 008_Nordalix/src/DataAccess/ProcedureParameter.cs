@@ -45,8 +45,11 @@ namespace Nordalix.DataAccess
 
 			// Types are compared exactly, so other numeric types such as short, and derived types,
 			// fall through to the exception.
-			if (type == typeof(Int32) || type == typeof(Int64)) {
+			if (type == typeof(Int32)) {
 				return VarEnum.VT_I4;
+			}
+			if (type == typeof(Int64)) {
+				return VarEnum.VT_I8;
 			}
 			if (type == typeof(float)) {
 				return VarEnum.VT_R4;

@@ -172,9 +172,10 @@ namespace Nordalix.DataAccess
 			{
 			case "fileextension":
 				// Extension is lower-cased with the invariant culture, and the Extension setter
-				// also strips a leading dot. Setting it marks the Document modified until
-				// ClearModified runs.
+				// also strips a leading dot. Setting it marks the Document modified, which is
+				// cleared again since the value comes from the server.
 				this._document.Extension = value.ToLower(CultureInfo.InvariantCulture);
+				this._document.ClearModified();
 				return true;
 			case "size":
 				// Size is parsed as UInt32, so a negative value or one above 4294967295 throws,
@@ -213,7 +214,7 @@ namespace Nordalix.DataAccess
 		/// <summary>
 		/// The Collection this record belongs to.
 		/// </summary>
-		internal Records Parent { get; private set; }
+		internal Records Parent { get; set; }
 
 		/// <summary>
 		/// Gets the database on which this record object is operating.
@@ -607,12 +608,12 @@ namespace Nordalix.DataAccess
 		/// </summary>
 		internal XElement GetXmlForUpdate()
 		{
-			// A null field value would give a null attribute value, which XAttribute rejects with
-			// ArgumentNullException.
-			var result = new XElement(Table, from fieldName in _fields.Names where _fields[fieldName].Modified select new XAttribute(fieldName, _fields[fieldName].Value));
+			// A null (cleared) field value is written as an empty attribute, since XAttribute
+			// rejects null.
+			var result = new XElement(Table, from fieldName in _fields.Names where _fields[fieldName].Modified select new XAttribute(fieldName, _fields[fieldName].Value ?? ""));
 			result.Add(new XAttribute("id" + Table, Id));
 
-			if (_document != null)
+			if (_document != null && _document.Modified)
 			{
 				// The document is written as a child element named after its field, so the field
 				// name must be known before the update.

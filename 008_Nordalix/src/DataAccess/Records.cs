@@ -139,6 +139,7 @@ namespace Nordalix.DataAccess
 			// is kept as given.
 			if (record.Id == 0)
 				record.Id = GetNewId();
+			record.Parent = this;
 			_idMap[record.Id] = record;
 			_records.Add(record);
 		}

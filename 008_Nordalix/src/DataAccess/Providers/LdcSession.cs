@@ -195,11 +195,11 @@ namespace Nordalix.DataAccess.Providers
 			{
 				if (server.Length == 0)
 				{
-					componentType = Type.GetTypeFromProgID(typeName);
+					componentType = Type.GetTypeFromProgID(typeName, true);
 				}
 				else
 				{
-					componentType = Type.GetTypeFromProgID(typeName, server);
+					componentType = Type.GetTypeFromProgID(typeName, server, true);
 				}
 			}
 			catch (COMException e)
@@ -268,12 +268,22 @@ namespace Nordalix.DataAccess.Providers
 						CultureInfo.InvariantCulture);
 				}
 
-				// Some object *may* not support this method
-				catch (MissingFieldException)
+				// Some object *may* not support this property
+				catch (MissingMemberException)
 				{
 					// Leave this "empty" since it is not trivial
 					// to figure what objects we are going to create
 					// and which are supporting the SessionIdentifier
+				}
+				// A COM object reports an unknown property as DISP_E_UNKNOWNNAME
+				catch (COMException e) when (e.ErrorCode == unchecked((int)0x80020006))
+				{
+				}
+				catch
+				{
+					// release the component before the failure is passed on
+					Marshal.FinalReleaseComObject(component);
+					throw;
 				}
 			}
 

@@ -35,6 +35,8 @@ namespace Nordalix.DataAccess.Providers {
 					{
 						server = dsc.Endpoint.Address.Uri.Host;
 					}
+					// The client is never opened, so Abort releases it without a call.
+					dsc.Abort();
 				}
 				catch
 				{
