@@ -120,6 +120,13 @@ namespace RalneRo.Tests
         }
 
         [Fact]
+        public void AServiceThatCantBeReachedEndsInTheFailureMessage()
+        {
+            SetSetting("ServiceUrl", "http://127.0.0.1:1/");
+            Assert.Equal("SMS: Det gick inte skicka SMS till mottagare +46 70-123 45 67", Send("hemligt"));
+        }
+
+        [Fact]
         public void WrongAccountEndsInItsMessage()
         {
             Assert.Equal("SMS: Felaktiga kontouppgifter. Kontrollera dina inställningar.", Send("fel"));

@@ -91,49 +91,59 @@ namespace Plugin.SendSMS
 			var number = CleanNumber(smsInfo.Number);
 
 			var sendSms = new sendSms();
-			var intRefno = sendSms.sms(Settings.Default.Account, Common.UnprotectPassword(Settings.Default.Password),
-			                                       number, sender,
-			                                       smsInfo.Message.Replace("\r\n", "%0a"), Settings.Default.Priority.ToString());
-
-			// Polls status once a second. Status "22" means delivered, and "0", "10", "11" and
-			// "21" keep polling. Every other status ends the loop with a message. After about 61
-			// polls a still-pending send is reported as failed.
-			var i = 0;
-			while (true)
+			try
 			{
-				var status = sendSms.status(intRefno);
-				if (status == "22")
+				var intRefno = sendSms.sms(Settings.Default.Account, Common.UnprotectPassword(Settings.Default.Password),
+				                                       number, sender,
+				                                       smsInfo.Message.Replace("\r\n", "%0a"), Settings.Default.Priority.ToString());
+
+				// Polls status once a second. Status "22" means delivered, and "0", "10", "11" and
+				// "21" keep polling. Every other status ends the loop with a message. After about 61
+				// polls a still-pending send is reported as failed.
+				var i = 0;
+				while (true)
 				{
-					ShowMessage("SMS till " + smsInfo.Number + " har kommit fram till mottagaren.");
-					break;
-				}
-				if (status == "4" || status == "30" || status == "100")
-				{
-					ShowMessage("Ditt saldo för att skicka SMS saknar täckning.");
-					break;
-				}
-				if (status != "0" && status != "10" && status != "11" && status != "21")
-				{
-					if (status == "101")
+					var status = sendSms.status(intRefno);
+					if (status == "22")
 					{
-						ShowMessage("Felaktiga kontouppgifter. Kontrollera dina inställningar.");
+						ShowMessage("SMS till " + smsInfo.Number + " har kommit fram till mottagaren.");
+						break;
+					}
+					if (status == "4" || status == "30" || status == "100")
+					{
+						ShowMessage("Ditt saldo för att skicka SMS saknar täckning.");
+						break;
+					}
+					if (status != "0" && status != "10" && status != "11" && status != "21")
+					{
+						if (status == "101")
+						{
+							ShowMessage("Felaktiga kontouppgifter. Kontrollera dina inställningar.");
+							break;
+						}
+
+						ShowMessage("Det gick inte skicka SMS till mottagare " + smsInfo.Number);
 						break;
 					}
 
+					Thread.Sleep(1000);
+
+					i++;
+					if (i <= 60) continue;
+				
 					ShowMessage("Det gick inte skicka SMS till mottagare " + smsInfo.Number);
 					break;
 				}
-
-				Thread.Sleep(1000);
-
-				i++;
-				if (i <= 60) continue;
-				
-				ShowMessage("Det gick inte skicka SMS till mottagare " + smsInfo.Number);
-				break;
 			}
-
-			sendSms.Dispose();
+			catch (Exception ex) when (!(ex is ThreadAbortException))
+			{
+				// An unreadable password or an unreachable service ends the send with its message.
+				ShowMessage("Det gick inte skicka SMS till mottagare " + smsInfo.Number);
+			}
+			finally
+			{
+				sendSms.Dispose();
+			}
 		}
 
 		public override ContactItem[] GetExtraContactItems(IContact contact)
