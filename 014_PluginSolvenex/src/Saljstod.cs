@@ -141,8 +141,8 @@ public class Saljstod : DataSourcePlugin {
 				_dl.Close();
 				_dl.Dispose();
 			}
-			// Cleared only once the database opened, so a first load that could not reach it is
-			// made in full again.
+			// Cleared only after a load from the opened database went through, so a first load
+			// that could not reach it, or failed in it, is made in full again.
 			_firstRun = false;
 		}
 		return contacts;

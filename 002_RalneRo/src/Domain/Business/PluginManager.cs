@@ -182,6 +182,9 @@ namespace RalneRo.Domain.Business
         private IEnumerable<DataSourcePlugin> GetCurrentPlugins()
         {
             List<DataSourcePlugin> plugins = new List<DataSourcePlugin>();
+            // The setting lists the selected plugin ids, each followed by ";"; with a leading ";"
+            // every id is matched whole.
+            string selected = ";" + Settings.Instance.DataSourcePlugins;
 
             foreach (Type type in this.GetAllPluginTypes())
             {
@@ -189,8 +192,7 @@ namespace RalneRo.Domain.Business
                 if (attribs.Length == 1)
                 {
                     string id = ((PluginAttributes)attribs[0]).Id;
-                    // The setting lists the selected plugin ids, each followed by ";".
-                    if (Settings.Instance.DataSourcePlugins == null || !(";" + Settings.Instance.DataSourcePlugins).Contains(";" + id + ";")) 
+                    if (Settings.Instance.DataSourcePlugins == null || !selected.Contains(";" + id + ";")) 
                         continue;
                     ConstructorInfo ci = type.GetConstructor(new Type[0]);
                     if (ci == null) 
@@ -206,8 +208,8 @@ namespace RalneRo.Domain.Business
             // Keeps the user's order: plugins are sorted by where each ID first appears in the
             // setting string.
             plugins.Sort(
-                (p1, p2) => (";" + Settings.Instance.DataSourcePlugins).IndexOf(";" + p1.ID + ";", StringComparison.Ordinal) -
-                            (";" + Settings.Instance.DataSourcePlugins).IndexOf(";" + p2.ID + ";", StringComparison.Ordinal));
+                (p1, p2) => selected.IndexOf(";" + p1.ID + ";", StringComparison.Ordinal) -
+                            selected.IndexOf(";" + p2.ID + ";", StringComparison.Ordinal));
             return plugins.ToArray();
         }
 
