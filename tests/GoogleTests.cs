@@ -16,7 +16,7 @@ using Xunit;
 namespace RalneRo.Tests
 {
     /// <summary>
-    /// The Google contacts plugin (010) loaded by PluginManager from Plugins, against the contacts
+    /// The Google contacts plugin loaded by PluginManager from Plugins, against the contacts
     /// service stand-in started here on a free port with tests/data/google/contacts.xml.
     /// </summary>
     public class GoogleTests : IDisposable

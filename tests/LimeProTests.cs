@@ -12,7 +12,7 @@ using Xunit;
 namespace RalneRo.Tests
 {
     /// <summary>
-    /// 011 through the core, in the program's AppDomain (ProgramDomain) against the LIME stand-in.
+    /// Plugin.LimePro through the core, in the program's AppDomain (ProgramDomain) against the LIME stand-in.
     /// </summary>
     public class LimeProTests
     {

@@ -1,4 +1,4 @@
-// Test helper for everything that runs through the core (002): its database, its singletons and
+// Test helper for everything that runs through the core (RalneRo): its database, its singletons and
 // the desktop stand-in.
 //
 // The program keeps its SQLite database (ralnero.db) in GlobalPaths.UserAppDataPath, which under

@@ -1,4 +1,4 @@
-// Stand-in for the CRM's contact and client web services (SOAP 1.1) that 013's generated clients call.
+// Stand-in for the CRM's contact and client web services (SOAP 1.1) that Plugin.Upsales's generated clients call.
 // It listens on 127.0.0.1 at the port given, under /ContactService and /ClientService, and keeps contacts
 // and clients in memory; it holds no categories or custom fields, so those lists come back empty.
 using System;

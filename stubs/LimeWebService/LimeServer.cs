@@ -1,4 +1,4 @@
-// Stand-in for the LIME web service that 008 (Nordalix.DataAccess) reaches through its WCF clients
+// Stand-in for the LIME web service that Nordalix.DataAccess reaches through its WCF clients
 // (basicHttpBinding, SOAP 1.1, namespace http://nordalix.se/Tangelo/). It keeps the tables of a data
 // file in memory and answers GetXmlQueryData, UpdateData, ExecuteProcedure and GetDataStructure.
 // Run by hand: mono LimeWebService.exe <data file> [port]
