@@ -522,7 +522,6 @@ namespace RalneRo.Domain.Business
                 object[] attributes = type.GetCustomAttributes(typeof(RalneRo.API.Classes.PluginAttributes), false);
                 if (attributes.Length == 1)
                 {
-                    var id = ((RalneRo.API.Classes.PluginAttributes)attributes[0]).Id;
                     var cons = type.GetConstructor(new Type[] { });
                     results.Add((RalneRo.API.Classes.PhonePlugin)cons.Invoke(null));
                 }
