@@ -167,7 +167,7 @@ namespace RalneRo.Domain.Business
                 {
                     // Terms starting with a digit keep only their digits; other terms are
                     // lowercased and stripped of punctuation.
-                    if (term[0] >= Convert.ToChar("0") && term[0] <= Convert.ToChar("9"))
+                    if (term[0] >= '0' && term[0] <= '9')
                     {
                         cleanedTerm = Regex.Replace(term, @"\D", "");
                     }
