@@ -274,7 +274,7 @@ namespace RalneRo.Domain.Business
         {
             var list = new List<MenuCommand>();
             if (contactContainer == null)
-                return list.ToList();
+                return list;
 
             foreach (var plugin in dataSourcePlugins)
             {
@@ -288,7 +288,7 @@ namespace RalneRo.Domain.Business
                 list.AddRange(menucommands);
             }
 
-            return list.ToList();
+            return list;
         }
 
         /// <summary>
