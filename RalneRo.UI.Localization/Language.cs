@@ -166,7 +166,7 @@ namespace RalneRo.UI.Localization
             return false;
         }
 
-        [System.ComponentModel.DefaultValue((string)"")]
+        [System.ComponentModel.DefaultValue("")]
         public string GetLanguageKey(object component)
         {
             string v;
@@ -225,9 +225,9 @@ namespace RalneRo.UI.Localization
         void ControlTextChanged(object sender, System.EventArgs e)
         {
             if (sender is Control)
-                (sender as Control).Text = GetLocalizedString(_keys[sender as Component]);
+                (sender as Control).Text = GetLocalizedString(_keys[sender]);
             else if (sender is ToolStripItem)
-                (sender as ToolStripItem).Text = GetLocalizedString(_keys[sender as Component]);
+                (sender as ToolStripItem).Text = GetLocalizedString(_keys[sender]);
         }
 
         #endregion IExtenderProvider Members
