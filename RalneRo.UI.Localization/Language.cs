@@ -121,11 +121,11 @@ namespace RalneRo.UI.Localization
                         }
                         else if (!cultureInfo.IsNeutralCulture)
                         {
-                            var tw = cultureInfo.ToString().Split(new[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
-                            if (tw.Length >= 2 && _localizedResourcePath + "_" + tw[0] + ".resources" == s)
+                            var cultureParts = cultureInfo.ToString().Split(new[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
+                            if (cultureParts.Length >= 2 && _localizedResourcePath + "_" + cultureParts[0] + ".resources" == s)
                             {
                                 assembly = a;
-                                resourceManagerFoundNeutral = _localizedResourcePath + "_" + tw[0];
+                                resourceManagerFoundNeutral = _localizedResourcePath + "_" + cultureParts[0];
                             }
                         }
                     }
