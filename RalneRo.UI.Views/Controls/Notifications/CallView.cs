@@ -54,9 +54,9 @@ namespace RalneRo.UI.Views.Controls.Notifications
 
             // Only the first container the enumerator yields is used. With an empty set
             // contactContainer stays null, and the picture and name fall back to unknown.
-            if (((System.Collections.Generic.ISet<ContactContainer>)call.ContactContainers).Count > 0)
+            if (call.ContactContainers.Count > 0)
             {
-                System.Collections.Generic.IEnumerator<ContactContainer> enu = ((System.Collections.Generic.IEnumerable<ContactContainer>)call.ContactContainers).GetEnumerator();
+                System.Collections.Generic.IEnumerator<ContactContainer> enu = call.ContactContainers.GetEnumerator();
                 enu.MoveNext();
                 this.contactContainer = enu.Current;
             }

@@ -651,7 +651,7 @@ namespace RalneRo.UI.Views.Controls.Viewport
                         listBox.ItemsParent = item;
                     }
                     
-                    listBox.SetItems((IEnumerable)subContactContainers);
+                    listBox.SetItems(subContactContainers);
                     listBox.SelectedIndex = 0;
                     
                     if (listBox != null)
