@@ -155,19 +155,15 @@ namespace RalneRo.UI.Views.Controls.Notifications
             get { return this.closing; }
         }
 
-        private delegate void Noparam();
-
         public void Close()
         {
             this.timer.Stop();
-            Noparam del = null;
             // A view with no parent is not removed, and Closed is not raised.
             if (this.Parent != null)
             {
                 // The removal goes through the parent's thread. Closed is raised only after Invoke
                 // returns.
-                this.Parent.Invoke(del =
-                delegate
+                this.Parent.Invoke((MethodInvoker)delegate
                 {
                     this.Parent.Controls.Remove(this);
                 });

@@ -338,12 +338,11 @@ namespace RalneRo.UI.Views.Controls.Viewport
                 Point start = new Point(rectBitmapArea.Right - 5, rectBitmapArea.Top + (rectBitmapArea.Height / 2));
                 // The rows are drawn already shifted by the scroll, so the pointer in control
                 // coordinates is tested as it is.
-                Point offsetMousePos = _lastMousePos;
                 // The button rectangle is shifted by the margins because _lastMousePos includes
                 // the control margin.
                 Rectangle areaSubItemsButton = new Rectangle(rectBitmapArea.Right - 18 + Margin.Left, rectBitmapArea.Top + Margin.Top, 18, rectBitmapArea.Height);
 
-                if (areaSubItemsButton.Contains(offsetMousePos))
+                if (areaSubItemsButton.Contains(_lastMousePos))
                 {
                     g.DrawLine(new Pen(Style.HighlightTextBrush),
                         areaSubItemsButton.X - Margin.Left, areaSubItemsButton.Y - Margin.Top,
@@ -1028,9 +1027,8 @@ namespace RalneRo.UI.Views.Controls.Viewport
                 // drawn layout.
                 height++;
 
-                Point location = e.Location;
                 // Both bounds are strict, so the first and last pixel of a row select nothing.
-                if (location.Y > y && 
+                if (e.Location.Y > y && 
                     e.Location.Y < y + height)
                 {
                     if (hasSubItems)
