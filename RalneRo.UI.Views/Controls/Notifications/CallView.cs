@@ -296,7 +296,7 @@ namespace RalneRo.UI.Views.Controls.Notifications
             this.AutoScaleMode = AutoScaleMode.Font;
             this.AutoSize = true;
             this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            this.BackColor = Color.FromArgb(58, 58, 58);
+            this.BackColor = Style.BackColor;
             this.Controls.Add(this.uxCallTime);
             this.Controls.Add(this.uxCallLength);
             this.Controls.Add(this.uxNumber);
