@@ -45,7 +45,7 @@ namespace Plugin.VismaSPCS
             // Adk.dll is loaded from that folder so it is already in the process before any Api
             // call. If the key is missing, only a message is shown and construction continues.
             if (c != null)
-                LoadLibrary((string) (c.GetValue("AdkDll") + "\\Adk.dll"));
+                LoadLibrary(c.GetValue("AdkDll") + "\\Adk.dll");
             else
                 ShowMessage("Det gick inte ladda Adk.dll, kunde inte hitta filen.");
         }
