@@ -74,8 +74,7 @@ namespace Plugin.VismaSPCS
                 // The native call writes the error text into this buffer, so it is pre-filled to
                 // the same 200 characters passed as the length.
                 var message = new string(' ', 200);
-                var result = 0;
-                Api.AdkGetErrorText(ref error, result, ref message, 200);
+                Api.AdkGetErrorText(ref error, 0, ref message, 200);
                 // The session is closed before the message is shown, even though opening failed.
                 Api.AdkClose();
                 ShowMessage(message);
