@@ -84,7 +84,7 @@ namespace Plugin.VismaSPCS
             // These lookups are keyed by the raw customer and supplier id buffers. They must be
             // filled before the person section runs, because persons are linked to their company
             // only through them.
-            var companies = new Dictionary<string, IContact>();
+            var customers = new Dictionary<string, IContact>();
             var suppliers = new Dictionary<string, IContact>();
 
             int data;
@@ -178,7 +178,7 @@ namespace Plugin.VismaSPCS
 
                         // Dictionary.Add throws on a repeated id, which would abort the whole
                         // load.
-                        companies.Add(id, contact);
+                        customers.Add(id, contact);
                         contacts.Add(contact);
                     } while (Api.AdkNext(data).lRc != 79);
                 }
@@ -299,14 +299,14 @@ namespace Plugin.VismaSPCS
                         var empl = new string(' ', 20);
                         var mobile = new string(' ', 20);
                         var email = new string(' ', 70);
-                        double orginal = 0;
+                        double titleId = 0;
                         var company = new string(' ', 50);
                         var companyTitle = new string(' ', 50);
-                        var orginalCM = new string(' ', 16);
-                        var orginalSUP = new string(' ', 16);
+                        var customerId = new string(' ', 16);
+                        var supplierId = new string(' ', 16);
                         var nameAd = new string(' ', 35);
                         var nameDe = new string(' ', 35);
-                        var land = new string(' ', 35);
+                        var deliveryAd = new string(' ', 35);
                         var zip = new string(' ', 12);
                         var city = new string(' ', 24);
                         var country = new string(' ', 24);
@@ -319,20 +319,20 @@ namespace Plugin.VismaSPCS
                         error = Api.AdkGetStr(dataKontakt, 7, ref empl, 20);
                         error = Api.AdkGetStr(dataKontakt, 8, ref mobile, 20);
                         error = Api.AdkGetStr(dataKontakt, 9, ref email, 70);
-                        error = Api.AdkGetDouble(dataKontakt, 5, ref orginal);
+                        error = Api.AdkGetDouble(dataKontakt, 5, ref titleId);
                         error = Api.AdkGetStr(dataKontakt, 10, ref company, 50);
-                        error = Api.AdkGetStr(dataKontakt, 3, ref orginalCM, 16);
-                        error = Api.AdkGetStr(dataKontakt, 4, ref orginalSUP, 16);
+                        error = Api.AdkGetStr(dataKontakt, 3, ref customerId, 16);
+                        error = Api.AdkGetStr(dataKontakt, 4, ref supplierId, 16);
                         error = Api.AdkGetStr(dataKontakt, 11, ref nameAd, 35);
                         error = Api.AdkGetStr(dataKontakt, 12, ref nameDe, 35);
-                        error = Api.AdkGetStr(dataKontakt, 13, ref land, 35);
+                        error = Api.AdkGetStr(dataKontakt, 13, ref deliveryAd, 35);
                         error = Api.AdkGetStr(dataKontakt, 14, ref zip, 12);
                         error = Api.AdkGetStr(dataKontakt, 15, ref city, 24);
                         error = Api.AdkGetStr(dataKontakt, 17, ref country, 24);
 
                         // The value read from field 5 of the person is set as the key on the
                         // second handle, and AdkFind then positions on the matching record.
-                        error = Api.AdkSetDouble(dataOrg, 0, orginal);
+                        error = Api.AdkSetDouble(dataOrg, 0, titleId);
                         error = Api.AdkFind(dataOrg);
                         // The title is read only when the lookup does not return 115. Otherwise
                         // companyTitle stays its blank buffer.
@@ -372,12 +372,12 @@ namespace Plugin.VismaSPCS
 
                             contact.Items.Add(new Address(address.ToString(), ContactItem.FlagTypes.Private));
                         }
-                        // The variable named land holds field 13 here and becomes the first line
-                        // of a second address. The country comes from field 17.
-                        if (!String.IsNullOrEmpty(land))
+                        // Field 13 starts a second address, laid out like the delivery address of
+                        // customers and suppliers. The country comes from field 17.
+                        if (!String.IsNullOrEmpty(deliveryAd))
                         {
                             var address = new StringBuilder();
-                            address.AppendLine(land);
+                            address.AppendLine(deliveryAd);
                             if (!String.IsNullOrEmpty(zip))
                                 address.AppendLine(String.Format("{0} {1}", zip, city));
                             if (String.IsNullOrEmpty(zip) && !String.IsNullOrEmpty(city))
@@ -391,7 +391,7 @@ namespace Plugin.VismaSPCS
                         IContact com;
                         // TryGetValue sets com to null when no customer has this id, so the check
                         // below skips linking.
-                        companies.TryGetValue(orginalCM, out com);
+                        customers.TryGetValue(customerId, out com);
 
                         // The person is added as a sub-contact and is also added to the top-level
                         // set below.
@@ -400,7 +400,7 @@ namespace Plugin.VismaSPCS
 
                         // The same variable is reused. TryGetValue overwrites it even on a miss,
                         // so a customer found above never leaks into the supplier check.
-                        suppliers.TryGetValue(orginalSUP, out com);
+                        suppliers.TryGetValue(supplierId, out com);
 
                         // A person whose customer and supplier ids both match is linked under both
                         // companies.
