@@ -63,10 +63,10 @@ namespace PhonePlugin.Easy
             if (Properties.Settings.Default.PrefixExtern.Trim().Length > 0)
             {
                 // Parses digits only; an empty or over-long digit string makes long.Parse throw.
-                long num1 = long.Parse(Regex.Replace(number, @"\D", ""));
+                long digits = long.Parse(Regex.Replace(number, @"\D", ""));
 
-                if (num1 < Properties.Settings.Default.PrefixExceptionStart ||
-                    num1 > Properties.Settings.Default.PrefixExceptionStop)
+                if (digits < Properties.Settings.Default.PrefixExceptionStart ||
+                    digits > Properties.Settings.Default.PrefixExceptionStop)
                 {
                     return Properties.Settings.Default.PrefixExtern.Trim() + number;
                 }
