@@ -123,12 +123,12 @@ namespace Plugin.Google
                     IGroupContact contact = ContactFactory.CreateGroupContact(this, "group-" + group.Id);
                     contact.Name = group.Title;
 
-                    result.Add((IContact)contact);
+                    result.Add(contact);
 
                     // Keyed by the group's feed Id, because a membership's HRef below carries that
                     // same Id. Groups must be read before people, so the memberships find their
                     // group.
-                    groupContacts.Add(group.Id, (IContact)contact);
+                    groupContacts.Add(group.Id, contact);
 
                 }
 
@@ -158,7 +158,7 @@ namespace Plugin.Google
                         // Memberships in groups that were never added, such as system groups, are
                         // ignored.
                         if (groupContacts.ContainsKey(gmember.HRef)) {
-                            ((IGroupContact)groupContacts[gmember.HRef]).SubContacts.Add((IContact)contact);
+                            ((IGroupContact)groupContacts[gmember.HRef]).SubContacts.Add(contact);
                         }
 
                     }
@@ -233,7 +233,7 @@ namespace Plugin.Google
 
                     }
 
-                    result.Add((IContact)contact);
+                    result.Add(contact);
 
                 }
 
@@ -270,7 +270,7 @@ namespace Plugin.Google
                 result.Add(new MenuCommand(Language.Instance.GetLocalizedString("Menu_OpenContactInGmail"),
                                            delegate {
                                                 DesktopUtil.Open(
-                                                    "https://mail.google.com/mail/#contact/" + contact.CustomProperties["contactId"] as string);
+                                                    "https://mail.google.com/mail/#contact/" + contact.CustomProperties["contactId"]);
                                             }));
 
             }
