@@ -13,7 +13,6 @@ using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Classes;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
-using LimePro;
 using Plugin.LimePro.Model;
 using Plugin.LimePro.Utils;
 using NLog;

@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Plugin.LimePro.Properties;
 
-namespace LimePro
+namespace Plugin.LimePro
 {
     /// <summary>
     /// Settings panel: the web service address, the database and the server. Changes go to the
