@@ -13,7 +13,6 @@ using Plugin.SendSMS.Service;
 using Plugin.SendSMS.Properties;
 using System.Threading;
 using System.Windows.Forms;
-using Plugin.SendSms;
 
 namespace Plugin.SendSMS
 {

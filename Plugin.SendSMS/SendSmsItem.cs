@@ -4,7 +4,7 @@ using RalneRo.API.Classes.ContactItems;
 using RalneRo.API.Interfaces;
 using RalneRo.API.Util;
 
-namespace Plugin.SendSms
+namespace Plugin.SendSMS
 {
 	/// <summary>
 	/// Contact action that sends a text to one mobile number and hands itself to the callback when
