@@ -92,7 +92,7 @@ namespace Plugin.SendSMS
 			var sendSms = new sendSms();
 			try
 			{
-				var intRefno = sendSms.sms(Settings.Default.Account, Common.UnprotectPassword(Settings.Default.Password),
+				var refNo = sendSms.sms(Settings.Default.Account, Common.UnprotectPassword(Settings.Default.Password),
 				                                       number, sender,
 				                                       smsInfo.Message.Replace("\r\n", "%0a"), Settings.Default.Priority.ToString());
 
@@ -102,7 +102,7 @@ namespace Plugin.SendSMS
 				var i = 0;
 				while (true)
 				{
-					var status = sendSms.status(intRefno);
+					var status = sendSms.status(refNo);
 					if (status == "22")
 					{
 						ShowMessage("SMS till " + smsInfo.Number + " har kommit fram till mottagaren.");
