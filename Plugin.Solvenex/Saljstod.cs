@@ -34,7 +34,7 @@ public class Saljstod : DataSourcePlugin {
 		HashSet<IContact> contacts = new HashSet<IContact>();
 		_dl = new MSAccess(Properties.Settings.Default.ServerPath + "\\Saljstod.mdb", "WB", true);
 
-		Dictionary<string, IContact> divisions = new Dictionary<string, IContact>();
+		Dictionary<string, IContact> organisations = new Dictionary<string, IContact>();
 		if (_dl.TryOpen()) {
 			try {
 				// The first run loads every organisation; later runs add a filter on Förändringsdatum
@@ -46,7 +46,7 @@ public class Saljstod : DataSourcePlugin {
 					contacts.Add(owner);
 					// Dictionary.Add throws on a repeated key, so OrganisationsID must be unique among
 					// the fetched organisations.
-					divisions.Add(row["OrganisationsID"].ToString(), owner);
+					organisations.Add(row["OrganisationsID"].ToString(), owner);
 
 					// The factory may hand back an existing contact with earlier items, so they are
 					// cleared to avoid duplicates on reload.
@@ -91,8 +91,8 @@ public class Saljstod : DataSourcePlugin {
 					// Persons are attached only to organisations loaded in the pass above, so on later
 					// runs a person changed today is skipped unless its organisation also changed
 					// today.
-					if (divisions.ContainsKey(row["OrganisationsID"].ToString())) {
-						IGroupContact group = (IGroupContact) divisions[row["OrganisationsID"].ToString()];
+					if (organisations.ContainsKey(row["OrganisationsID"].ToString())) {
+						IGroupContact group = (IGroupContact) organisations[row["OrganisationsID"].ToString()];
 						// The person id is "ref-" plus the row ID, kept apart from the "org-" ids of
 						// organisations.
 						IPersonContact sub = ContactFactory.CreatePersonContact(this, "ref-" + row["ID"]);
