@@ -211,7 +211,7 @@ namespace Nordalix.DataAccess {
 
 			// Operator 0 (Undefined) is left out of the XML. This matches parsing, where a missing
 			// attribute reads back as 0, so round trips keep the value.
-			if ((int)cond.Operator != 0) {
+			if (cond.Operator != ConditionOperator.Undefined) {
 				// Written as its number, e.g. GreaterOrEqual as "4", which ParseOperator accepts
 				// back through its numeric path.
 				c.Add(new XAttribute("operator", ((int)cond.Operator).ToString(CultureInfo.InvariantCulture)));
