@@ -83,14 +83,14 @@ namespace Nordalix.DataAccess
 				// Somewhat arbitrary condition
 				if (element.Attribute("idold") != null && element.Attribute("idnew") != null)
 				{
-					string table = element.Attribute("table").Value.ToString();
+					string table = element.Attribute("table").Value;
 					if (!result.Mappings.ContainsKey(table))
 					{
 						result.Mappings.Add(table, new Dictionary<int, int>());
 					}
 
-					int oldId = Int32.Parse(element.Attribute("idold").Value.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-					int newId = Int32.Parse(element.Attribute("idnew").Value.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+					int oldId = Int32.Parse(element.Attribute("idold").Value, CultureInfo.InvariantCulture);
+					int newId = Int32.Parse(element.Attribute("idnew").Value, CultureInfo.InvariantCulture);
 
 					// Add throws if the same old ID appears twice for one table.
 					result.Mappings[table].Add(oldId, newId);

@@ -269,8 +269,8 @@ namespace Nordalix.DataAccess {
 		private void SetTypes(LdcFieldType fieldType, XElement field) {
 			// Gets all attributes in a key/value based Dictionary
 			Dictionary<string, string> attributes =
-				 field.Attributes().Select(attribute => attribute)
-				.ToDictionary(n => n.Name.ToString(), n => n.Value.ToString());
+				 field.Attributes()
+				.ToDictionary(n => n.Name.ToString(), n => n.Value);
 			// -1 means there is no "type" sub-type, which sends each sub-switch to its default
 			// branch. A non-numeric "type" throws FormatException.
 			int fieldSubType = attributes.ContainsKey("type") ? Int32.Parse(attributes["type"], CultureInfo.InvariantCulture) : -1;

@@ -72,7 +72,7 @@ namespace Nordalix.DataAccess
 			if (type == typeof(String)) {
 				return VarEnum.VT_BSTR;
 			}
-			if (value.GetType () == typeof(object)) {
+			if (type == typeof(object)) {
 				return VarEnum.VT_VARIANT;
 			}
 			throw new ArgumentException("Unsupported data type.", "value");

@@ -96,9 +96,7 @@ namespace Nordalix.DataAccess
 
 			// ToDictionary throws on duplicate names, but XML does not allow two attributes with
 			// the same name on one element.
-			var attributes = (
-				from attribute in element.Attributes()
-				select attribute).ToDictionary(n => n.Name.ToString(), n => n.Value.ToString());
+			var attributes = element.Attributes().ToDictionary(n => n.Name.ToString(), n => n.Value);
 
 			foreach (string field in attributes.Keys)
 			{

@@ -67,7 +67,7 @@ namespace Nordalix.DataAccess.Providers
 				obj = _session.CreateObject("LDC.DataAccess");
 				// The session identifier accompanies each call to the service.
 				return (string)obj.GetType().InvokeMember("GetXMLQueryData",
-					BindingFlags.InvokeMethod, null, obj, new object[] { query.ToString(), _session.Identifier });
+					BindingFlags.InvokeMethod, null, obj, new object[] { query, _session.Identifier });
 			}
 			catch (TargetInvocationException e) {
 				throw new DataAccessException(e, query);
