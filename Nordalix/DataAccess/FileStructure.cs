@@ -13,8 +13,7 @@ namespace Nordalix.DataAccess
 		{
 			FileMetadataCollection f = new FileMetadataCollection();
 
-			XElement result = XElement.Parse(xml);
-			foreach (XElement element in result.Elements("file"))
+			foreach (XElement element in XElement.Parse(xml).Elements("file"))
 			{
 				f.Add(new FileMetadata(element));
 			}
