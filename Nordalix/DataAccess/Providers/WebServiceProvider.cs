@@ -205,13 +205,13 @@ namespace Nordalix.DataAccess.Providers {
 			{
 				// The input is passed by ref, so the service may send back a changed procedure
 				// document, and that changed document is what ProcedureResult receives.
-				string provInput = procedure.ToString();
-				string returnValue  = dsc.ExecuteProcedure(ref provInput, procedure.Async);
+				string procedureXml = procedure.ToString();
+				string returnValue  = dsc.ExecuteProcedure(ref procedureXml, procedure.Async);
 				dsc.Close();
 				// The WS only returns XML on non-async method calls
 				if (!procedure.Async)
 				{
-					pr = new ProcedureResult(provInput, returnValue);
+					pr = new ProcedureResult(procedureXml, returnValue);
 				}
 			}
 			catch (System.ServiceModel.FaultException ex)
